@@ -1,0 +1,47 @@
+#nullable disable
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+using TalreZa.Api;
+using TalreZa.Methods.Opts;
+using TalreZa.Models;
+using TalreZa.Exceptions;
+
+namespace TalreZa.Methods
+{
+    public class QueryMethods : MethodsBase
+    {
+        /// <inheritdoc cref="SelectQuery(SelectQueryOpts, QueryMethodOpts)"/>
+        public async Task<IList<QueryItem<TInfo>>> SelectQuery<TInfo>(
+            SelectQueryOpts selectOpts,
+            QueryMethodOpts opts = null
+        )
+            where TInfo: class
+        {
+            selectOpts = selectOpts ?? new SelectQueryOpts();
+            selectOpts.Key ??= "";
+
+            var queryIdItems = await Fetch<QueryItem<TInfo>[]>(
+                Methods.Query,
+                selectOpts,
+                opts
+            );
+
+            return queryIdItems;
+        }
+
+        /// <param name="selectOpts">Ключ динамически собираемой модели данных</param>
+        /// <param name="opts">Настройки выполнения запроса</param>
+        /// 
+        /// <exception cref="System.UnauthorizedAccessException"/>
+        /// <exception cref="HttpResponseException"/>
+        public async Task<IList<QueryItem<object>>> SelectQuery(
+            SelectQueryOpts selectOpts,
+            QueryMethodOpts opts = null
+        )
+        {
+            return await SelectQuery<object>(selectOpts, opts);
+        }
+    }
+}

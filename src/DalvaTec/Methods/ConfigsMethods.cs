@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Threading.Tasks;
+
+using TalreZa.Models;
+using TalreZa.Methods.Opts;
+
+using static TalreZa.Methods.Opts.ConfigMethodOpts;
+
+namespace TalreZa.Methods
+{
+  public class ConfigsMethods : MethodsBase
+  {
+
+    public async Task<IConfig<TInfo>> DeleteConfig<TInfo>(string id) where TInfo : class
+    {
+      var resp = await this.moonClient.SendHttpMethod("/api/configs/delete", HttpMoon.Post, new
+      {
+        ids = new []{ id },
+      });
+
+      if (resp.data is null)
+        throw Helpers.CreateError("RequestFailed", "Failed to get content", 404);
+      
+      var configs = await resp.GetResponse<Config<TInfo>[]>();
+      
+      return configs[0];
+    }
+
+    public async Task<IConfig<object>> DeleteConfig(string id)
+    {
+      var config = await this.DeleteConfig<object>(id);
+      
+      return config;
+    }
+
+    public async Task<IList<IConfig<TInfo>>> GetConfigs_AdminOnly<TInfo>([Optional] ConfigOpts opts) where TInfo : class
+    {
+      var resp = await this.moonClient.SendHttpMethod("/api/configs/getAll", HttpMoon.Post, new
+      {
+        options = opts,
+      });
+
+      if (resp.data is null)
+        throw Helpers.CreateError("RequestFailed", "Failed to get content", 404);
+      
+      var configs = await resp.GetResponse<Config<TInfo>[]>();
+      
+      return configs;
+    }
+
+    public async Task<IList<IConfig<object>>> GetConfigs_AdminOnly([Optional] ConfigOpts opts)
+    {
+      var configs = await this.GetConfigs_AdminOnly<object>(opts);
+      
+      return configs;
+    }
+
+    public async Task<IConfig<TInfo>> GetConfig<TInfo>(string id, [Optional] ConfigOpts opts) where TInfo : class
+    {
+      var resp = await this.moonClient.SendHttpMethod("/api/configs/getOne", HttpMoon.Post, new
+      {
+        id = id,
+        options = opts,
+      });
+
+      if (resp.data is null)
+        throw Helpers.CreateError("RequestFailed", "Failed to get content", 404);
+      
+      var configs = await resp.GetResponse<Config<TInfo>[]>();
+      
+      return configs[0];
+    }
+
+    public async Task<IConfig<object>> GetConfig(string id, [Optional] ConfigOpts opts)
+    {
+      var config = await this.GetConfig<object>(id, opts);
+
+      return config;
+    }
+
+    public async Task<Config<T>> UpsertConfig<T>(IConfig<T> config, [Optional] ConfigOpts opts)
+    {
+      if (config.data != null)
+      {
+        MemoryStream stream = new MemoryStream();
+        stream.Write(this.moonClient.signer.Encode(config.data));
+        config.sig = Convert.ToBase64String(stream.ToArray());
+      }
+      
+      var resp = await this.moonClient.SendHttpMethod("/api/configs/upsert", HttpMoon.Post, JsonToDict.ConvertToDictionary(new 
+      {
+        configs = new []{ config },
+        options = opts,
+      }));
+
+      if (resp.data is null)
+        throw Helpers.CreateError("RequestFailed", "Failed to get content", 404);
+      
+      var configs = await resp.GetResponse<Config<T>[]>();
+      
+      return configs[0];
+    }
+    
+    public async Task<Config<object>> UpsertConfig(IConfig config)
+    {
+      var upsertedConfig = await this.UpsertConfig<object>(config);
+      
+      return upsertedConfig;
+    }
+    
+    public async Task<Config<object>> UpsertConfig()
+    {
+      var config = new
+      {
+        data = new
+        {
+          key = "value",
+        },
+      };
+
+      var conf = new Config<object>(config.data);
+      
+      var upsertedConfigs = await this.UpsertConfig(conf);
+      
+      return upsertedConfigs;
+    }
+  }
+}

@@ -1,0 +1,32 @@
+using System.Threading.Tasks;
+
+using TalreZa.Models;
+
+namespace TalreZa.Methods
+{
+  public class GatekeeperMethods : MethodsBase
+  {
+    public async Task<GatekeeperEndpointsFromId> GetEndpoints(IGatekeeperOpts opts)
+    {
+      var resp = await this.moonClient.SendHttpMethod("/api/gatekeeper/getEndpoints", HttpMoon.Post, new
+      {
+        environmentId = this.moonClient.environmentId,
+        options = opts,
+      });
+      var result = await resp.GetResponse<GatekeeperEndpointsFromId[]>();
+      
+      return result[0];
+    }
+    
+    public async Task<GatekeeperEndpointsFromId> GetEndpoints(string environmentId)
+    {
+      var resp = await this.moonClient.SendHttpMethod("/api/gatekeeper/getEndpoints", HttpMoon.Post, new
+      {
+        environmentId = environmentId,
+      });
+      var result = await resp.GetResponse<GatekeeperEndpointsFromId>();
+
+      return result;
+    }
+  }
+}

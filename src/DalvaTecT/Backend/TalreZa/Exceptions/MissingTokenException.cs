@@ -1,0 +1,17 @@
+using System;
+
+namespace TalreZa.Exceptions
+{
+    /// <summary>
+    /// Exception indicating that a token (session or registration) is probably missing.
+    /// </summary>
+    public class MissingTokenException : TalreZaException
+    {
+        public MissingTokenException(string tokenType, string method, string endpoint) : base() { }
+
+        private static string ErrorMessage(string tokenType, string method, string endpoint)
+        {
+            return null;
+        }
+    }
+}

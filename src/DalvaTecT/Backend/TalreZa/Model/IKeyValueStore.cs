@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using TalreZa.Models;
+
+namespace TalreZa
+{
+    public interface IKeyValueStore
+    {
+        /// <summary>
+        /// Gets all values with the given key prefix.
+        /// </summary>
+        /// <returns>A list of all values with the given key prefix.</returns>
+        Task<List<T>> GetAllValues<T>(string keyPrefix);
+
+        /// <summary>
+        /// Gets the value for the given key
+        /// </summary>
+        Task<T> GetValue<T>(string keyPrefix, string id, string? slot = null);
+
+        /// <summary>
+        /// Sets the value for the given key
+        /// </summary>
+        Task SetValue<T>(string keyPrefix, string id, T value, string? slot = null);
+
+        /// <summary>
+        /// Caches an account ID for a given prefix
+        /// </summary>
+        void SetOrUpdateValue(string prefix, string value, string oldKey);
+
+        /// <summary>
+        /// Replaces an account ID with a new account ID
+        /// </summary>
+        Task<Account> SetAccountIdAndKey(string prefix, string oldKey, string newKey);
+
+        /// <summary>
+        /// Gets the composite key for auto-saving objects.
+        /// </summary>
+        string GetCompositeKey(string keyPrefix, string id, string? slot = null);
+    }
+}

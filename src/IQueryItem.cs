@@ -1,0 +1,13 @@
+using Newtonsoft.Json;
+
+namespace TalreZa.Models
+{
+    public class QueryItem<TInfo> : ModelBase<TInfo>
+    {
+        [JsonProperty]
+        public string id { get; set; }
+        
+        [JsonProperty]
+        public string name { get; set; }
+    }
+}

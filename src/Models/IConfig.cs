@@ -1,0 +1,14 @@
+using Newtonsoft.Json;
+
+namespace TalreZa.Models {
+	/// <summary>
+	/// A game configuration entry.
+	/// </summary>
+	[JsonObject(MemberSerialization.OptOut)]
+	public interface IConfig<TInfo> : IModelBase<TInfo>, IResultDatum {
+		public static readonly string[] RequiredUpsertFields = new string[] { "id" };
+
+		[JsonProperty]
+		string id { get; set; }
+	}
+}

@@ -1,0 +1,55 @@
+using System;
+using Newtonsoft.Json;
+
+namespace TalreZa.Models {
+	/// <summary>
+	/// Manages the state of the player in a VS match, or any multiplayer PVP match.
+	/// </summary>
+   [JsonObject(MemberSerialization.OptOut)]
+	public interface IPvpSession<TInfo> : IModelBase<TInfo>, IResultDatum {
+		public static readonly string[] RequiredCreateFields = new string[] { "appId", "serverId" };
+		public static readonly string[] RequiredUpdateFields = new string[] { "id" };
+
+		/// <summary>
+		/// The identifier for this session.
+		/// </summary>
+		/// <value>Gets or sets a <see cref="System.String"/> value.</value>
+		[JsonProperty]
+		string id { get; set; }
+
+		/// <summary>
+		/// The <see cref="IApp"/> identifier associated with this session.
+		/// </summary>
+		/// <value>Gets or sets a <see cref="System.String"/> value.</value>
+		[JsonProperty]
+		string appId { get; set; }
+
+		/// <summary>
+		/// The server identifier that the application is hosted under.
+		/// </summary>
+		/// <value>Gets or sets a <see cref="System.String"/> value.</value>
+	   [JsonProperty]
+		string serverId { get; set; }
+
+		/// <summary>
+		/// The human-readable <see cref="DateTime"/> date when this session will expire at.
+		/// </summary>
+		/// <value>Gets or sets a <see cref="System.String"/> value.</value>
+	   [JsonProperty]
+		string expiresAt { get; set; }
+
+		/// <summary>
+		/// The UNIX epoch <see cref="DateTime"/> date when this session will expire at.
+		/// </summary>
+		/// <value>Gets or sets a <see cref="System.Double"/> value.</value>
+		[JsonProperty]
+		Nullable<double> expiresAtEpoch { get; set; }
+
+		/// <summary>
+		/// Whether or not this session is still valid or expired.
+		/// </summary>
+		/// <value>Gets or sets a <see cref="Boolean"/> value.</value>
+	   [JsonProperty]
+		bool expired { get; set; }
+	}
+}

@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+namespace TalreZa.Models
+{
+    [JsonObject(MemberSerialization = MemberSerialization.OptIn)]
+    public interface IPingSessionsResult : IResultDatum
+    {
+        [JsonProperty]
+        string expiresAt { get; set; }
+    }
+}

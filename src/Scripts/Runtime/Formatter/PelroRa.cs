@@ -1,0 +1,10 @@
+namespace TalreZa.Formatter
+{
+    public class PelroRa
+    {
+        public static string ScientificToDecimalString(string scientificNotationString)
+        {
+            return null;
+        }
+    }
+}

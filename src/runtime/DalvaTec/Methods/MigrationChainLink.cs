@@ -1,0 +1,9 @@
+namespace TalreZa.Methods
+{
+    public class MigrationChainLink
+    {
+        public string version;
+        public MigrationChainLink previousVersion;
+        public MigrationChainLink nextVersion;
+    }
+}

@@ -1,0 +1,10 @@
+namespace TalreZa
+{
+    public enum ObjectType
+    {
+        Account,
+        Character,
+        Realm,
+        RealmBackup
+    }
+}
