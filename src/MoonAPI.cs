@@ -27,10 +27,19 @@ namespace TalreZa.Methods.Opts
             public bool? includeBinaryInfo { get; set; }
             public string name { get; set; }
             public bool? selectAll { get; set; }
+            public static CharacterAdminOnlyOpts Default => new CharacterAdminOnlyOpts();
+            public TalreZa.Access.AtTime atTime { get; set; } = new TalreZa.Access.AtTime();
+            public bool detailed { get; set; }
+            public bool disabled { get; set; }
+            public bool exclude_disabled { get; set; }
         }
         public class CharacterOpts : QueryParameters
         {
             public bool? includeBinaryInfo { get; set; }
+            public static CharacterOpts Default => new CharacterOpts();
+            public TalreZa.Access.AtTime atTime { get; set; } = new TalreZa.Access.AtTime();
+            public bool detailed { get; set; }
+            public bool info_all { get; set; }
         }
     }
     public class ConfigMethodOpts
@@ -48,10 +57,20 @@ namespace TalreZa.Methods.Opts
             public string lastSeen { get; set; }
             public int? limit { get; set; }
             public bool? selectAll { get; set; }
+            public string id { get; set; }
+            public string sortDirection { get; set; }
+            public int? skip { get; set; }
         }
         public class NewsOpts : QueryParameters
         {
             public bool? includeBinaryInfo { get; set; }
+            public string id { get; set; }
+            public string publishDate { get; set; }
+            public int? popUpCount { get; set; }
+            public string title { get; set; }
+            public bool? isPinned { get; set; }
+            public object info { get; set; }
+            public int? priority { get; set; }
         }
     }
     public class PvpSessionMethodOpts

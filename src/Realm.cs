@@ -5,6 +5,12 @@ namespace TalreZa.Models
         public string id { get; set; }
         public string accountId { get; set; }
         public string name { get; set; }
+        public string instanceOfId { get; set; }
+        public string status { get; set; }
+        public object lockouts { get; set; }
+        public object locations { get; set; }
+        public string appId { get; set; }
+        public RealmSettings settings { get; set; }
 
         public static Realm<TInfo> FromRealmBackup(IRealmBackup<TInfo> realmBackup)
         {
@@ -17,5 +23,10 @@ namespace TalreZa.Models
                 originalJson = realmBackup.originalJson
             };
         }
+    }
+
+    public class RealmSettings
+    {
+        public bool? isServer { get; set; }
     }
 }

@@ -6,6 +6,15 @@ namespace TalreZa.Methods
     {
         public Func<TIn, TOut> migrator;
 
+        public Migration(MigrationChainLink link, Func<TIn, TOut> migrator)
+        {
+            this.inVersion = link.inVersion;
+            this.outVersion = link.outVersion;
+            this.inType = link.inType;
+            this.outType = link.outType;
+            this.migrator = migrator;
+        }
+
         public override object migrate(object obj)
         {
             return this.migrator((TIn) obj);

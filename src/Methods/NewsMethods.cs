@@ -2,15 +2,16 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
-using HttpClientExtensions;
 using TalreZa.Methods.Opts;
-using TalreZa.Methods.Opts.NewsMethodOpts;
+using static TalreZa.Methods.Opts.NewsMethodOpts;
 using TalreZa.Models;
 
 namespace TalreZa.Methods
 {
     public class NewsMethods : MethodsBase
     {
+        public NewsMethods(DalvaTecBase sdk) : base(sdk) { }
+
         public async Task<INews<TInfo>> DeleteNews<TInfo>(string id) where TInfo : class
         {
             return (await this.sdk.api.POST<News<TInfo>[]>("DeleteNews", new {id})).First();

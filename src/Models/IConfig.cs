@@ -11,4 +11,11 @@ namespace TalreZa.Models {
 		[JsonProperty]
 		string id { get; set; }
 	}
+
+	/// <summary>
+	/// A game configuration entry whose info is untyped.
+	/// </summary>
+	[JsonObject(MemberSerialization.OptOut)]
+	public interface IConfig : IConfig<object> {
+	}
 }

@@ -15,4 +15,11 @@ namespace TalreZa.Models {
 		[JsonProperty]
 		string id { get; set; }
 	}
+
+	/// <summary>
+	/// An update to the game whose info is untyped.
+	/// </summary>
+	[JsonObject(MemberSerialization.OptOut)]
+	public interface INews : INews<object> {
+	}
 }

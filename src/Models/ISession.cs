@@ -52,4 +52,11 @@ namespace TalreZa.Models {
 	   [JsonProperty]
 		bool expired { get; set; }
 	}
+
+	/// <summary>
+	/// A player session whose info is untyped.
+	/// </summary>
+	[JsonObject(MemberSerialization.OptOut)]
+	public interface ISession : ISession<object> {
+	}
 }

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
+using TalreZa.Methods;
 
 namespace TalreZa.Models {
     public class ModelBase<TInfo> : IModelBase<TInfo>, IResultDatum {
@@ -132,6 +134,18 @@ namespace TalreZa.Models {
             set {
                 _originalJson = value;
             }
+        }
+
+        /// <summary>
+        /// A copy of this model with its info migrated from <paramref name="inVersion"/>, or null when no migration takes it.
+        /// </summary>
+        public IModelBase<TInfo> UpgradeModel(DalvaTecBase sdk, int inVersion, List<MigrationBase> migrations, MigrationChainLink link) {
+            var migration = migrations.Find(m => m.inVersion == inVersion && m.inType.IsInstanceOfType(info));
+            if (migration == null) return null;
+            var upgraded = (ModelBase<TInfo>)MemberwiseClone();
+            upgraded.info = (TInfo)migration.migrate(info);
+            upgraded.infoVersion = migration.outVersion.ToString();
+            return upgraded;
         }
     }
 }

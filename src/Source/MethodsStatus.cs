@@ -10,6 +10,8 @@ namespace TalreZa.Methods
 {
     public class StatusMethods: MethodsBase
     {
+        public StatusMethods(DalvaTecBase sdk) : base(sdk) { }
+
         public async Task<TalreZa.Models.IStatus> GetStatus()
         {
             LambdaResponse[] responses = await CallLambdaThroughApi("moon_status");

@@ -10,6 +10,8 @@ namespace TalreZa.Methods
 {
     public class SyncMethods: MethodsBase
     {
+        public SyncMethods(DalvaTecBase sdk) : base(sdk) { }
+
         public async Task<SyncList> SyncItems<TInfo>(SyncList syncList) where TInfo: class
         {
             LambdaResponse[] responses = await CallLambdaThroughApi("moon_sync",

@@ -11,6 +11,8 @@ namespace TalreZa.Methods
 {
     public class TwitchMethods: MethodsBase
     {
+        public TwitchMethods(DalvaTecBase sdk) : base(sdk) { }
+
         private const int defaultFirst = 1000;
 		private const string defaultGameId = "987123848";
 

@@ -12,6 +12,8 @@ namespace TalreZa.Methods
 {
     public class QueryMethods : MethodsBase
     {
+        public QueryMethods(DalvaTecBase sdk) : base(sdk) { }
+
         /// <inheritdoc cref="SelectQuery(SelectQueryOpts, QueryMethodOpts)"/>
         public async Task<IList<QueryItem<TInfo>>> SelectQuery<TInfo>(
             SelectQueryOpts selectOpts,

@@ -9,6 +9,8 @@ namespace TalreZa.Methods
 {
     public class DataMethods : MethodsBase
     {
+        public DataMethods(DalvaTecBase sdk) : base(sdk) { }
+
         /// <summary>
         /// To be used in indirect methods only
         /// </summary>

@@ -7,6 +7,10 @@ namespace TalreZa.Models {
     public class TalreZaHttpClient : ITalreZaHttpClient {
         private HttpClient internalClient;
 
+        public TalreZaHttpClient(HttpClient internalClient = null) {
+            this.internalClient = internalClient ?? new HttpClient();
+        }
+
         public async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, System.Threading.CancellationTokenSource source) {
             return await internalClient.SendAsync(request, source.Token);
         }

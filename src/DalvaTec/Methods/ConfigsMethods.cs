@@ -14,6 +14,8 @@ namespace TalreZa.Methods
 {
   public class ConfigsMethods : MethodsBase
   {
+    public ConfigsMethods(DalvaTecBase sdk) : base(sdk) { }
+
 
     public async Task<IConfig<TInfo>> DeleteConfig<TInfo>(string id) where TInfo : class
     {

@@ -6,6 +6,8 @@ namespace TalreZa.Methods
 {
   public class GatekeeperMethods : MethodsBase
   {
+    public GatekeeperMethods(DalvaTecBase sdk) : base(sdk) { }
+
     public async Task<GatekeeperEndpointsFromId> GetEndpoints(IGatekeeperOpts opts)
     {
       var resp = await this.moonClient.SendHttpMethod("/api/gatekeeper/getEndpoints", HttpMoon.Post, new

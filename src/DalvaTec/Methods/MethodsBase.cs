@@ -4,15 +4,16 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using TalreZa.Methods.Login;
 using TalreZa.Exceptions;
 using TalreZa.Models;
 using TalreZa.Networking;
-using TalreZa.Realtime;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
@@ -36,6 +37,113 @@ namespace TalreZa.Methods {
         protected Dictionary<string, MigrationChainLink> migrationChain;
         
         protected Dictionary<Type, bool> infoTypeMap;
+
+        /// <summary>
+        /// The binary info flags that <see cref="ApplyBinaryInfoFlags"/> asks for.
+        /// </summary>
+        public BinaryInfo BinaryInfoMask { get; set; }
+
+        public MethodsBase(DalvaTecBase sdk) {
+            this.sdk = sdk;
+            this.migrations = new List<MigrationBase>();
+            this.migrationChain = new Dictionary<string, MigrationChainLink>();
+            this.infoTypeMap = new Dictionary<Type, bool>();
+        }
+
+        /// <summary>
+        /// Sends a request to the backend and returns the data of its response.
+        /// </summary>
+        private async Task<T[]> ApiRequest<T>(ApiRequestOpts opts, bool assignBuildId) where T : IResultDatum {
+            var body = await this.SendApiRequest(opts, assignBuildId);
+            return this.ReadData<T>(body, opts.endpoint, opts.method.Method);
+        }
+
+        /// <summary>
+        /// Sends a request to the backend and returns the body of its response; an error answer is thrown as its exception.
+        /// </summary>
+        protected async Task<string> SendApiRequest(ApiRequestOpts opts, bool assignBuildId = false, IDictionary<string, string> headers = null) {
+            var method = opts.method.Method;
+            if (this.sdk.IsOffline()) {
+                throw new OfflineApiException(method, opts.endpoint, false);
+            }
+
+            var baseUrl = opts.baseUrl ?? this.sdk.baseUrl ?? GeneralMethodOpts.DEFAULT_BASE_URL;
+            var url = baseUrl.TrimEnd('/') + "/" + opts.endpoint.TrimStart('/');
+            var request = new HttpRequestMessage(opts.method, url);
+            if (opts.requestBody != null) {
+                var json = opts.requestBody as string ?? JsonConvert.SerializeObject(opts.requestBody, JSON_SETTINGS);
+                request.Content = new StringContent(json, Encoding.UTF8, "application/json");
+            }
+            if (!string.IsNullOrEmpty(this.sdk.AuthHeaderToken)) {
+                request.Headers.TryAddWithoutValidation("Authorization", this.sdk.AuthHeaderToken);
+            }
+            if (assignBuildId && this.sdk.BuildId != null && this.ShouldSetBuildId()) {
+                request.Headers.TryAddWithoutValidation("X-Build-Id", this.sdk.BuildId);
+            }
+            foreach (var header in headers ?? new Dictionary<string, string>()) {
+                request.Headers.TryAddWithoutValidation(header.Key, header.Value);
+            }
+
+            var startTime = DateTime.UtcNow;
+            var analytics = new AnalyticsEvent();
+            analytics.ReportStartRequest(startTime, baseUrl, this.sdk.BuildId, opts.endpoint, method, url);
+            DalvaTecBase.GlobalRequestCount++;
+
+            var cancellation = new CancellationTokenSource();
+            this.sdk.AddCancellationToken(cancellation);
+            HttpResponseMessage response;
+            string body;
+            try {
+                response = await this.sdk.client.SendAsync(request, cancellation);
+                body = await response.Content.ReadAsStringAsync();
+            } catch (OperationCanceledException) when (this.sdk.IsOffline()) {
+                throw new OfflineApiException(method, opts.endpoint, true);
+            } catch (HttpRequestException e) {
+                DalvaTecBase.GlobalErrorCount++;
+                ApiException.HandleApiError(startTime, opts.endpoint, method, url, DalvaTecBase.GlobalThrottleCount, DalvaTecBase.GlobalRetryCount, opts.requestBody, exception: e);
+                throw;
+            } finally {
+                this.sdk.RemoveCancellationToken(cancellation);
+            }
+
+            var status = (int)response.StatusCode;
+            if (!response.IsSuccessStatusCode) {
+                DalvaTecBase.GlobalErrorCount++;
+                if (status == 429) DalvaTecBase.GlobalThrottleCount++;
+                ApiException.HandleApiError(startTime, opts.endpoint, method, url, DalvaTecBase.GlobalThrottleCount, DalvaTecBase.GlobalRetryCount, opts.requestBody, body, statusCode: status);
+            }
+
+            analytics.ReportEndRequest(startTime, url, method, DalvaTecBase.GlobalRetryCount, DalvaTecBase.GlobalThrottleCount, status);
+            return body;
+        }
+
+        private T[] ReadData<T>(string body, string endpoint, string method) where T : IResultDatum {
+            this.ThrowMissingResponseBody(body, endpoint, method);
+            var response = this.Deserialize<T>(body);
+            this.ThrowDeserializationFailure(response, endpoint, method);
+            return response.data;
+        }
+
+        /// <summary>
+        /// Reads a response body as <typeparamref name="TResult"/>: an array of data, or the first datum.
+        /// </summary>
+        protected TResult ReadDataAs<TResult>(string body, string endpoint, string method) {
+            var isArray = typeof(TResult).IsArray;
+            var datumType = isArray ? typeof(TResult).GetElementType() : typeof(TResult);
+            var data = (Array)typeof(MethodsBase).GetMethod(nameof(ReadData), BindingFlags.Instance | BindingFlags.NonPublic)
+                .MakeGenericMethod(datumType)
+                .Invoke(this, BindingFlags.DoNotWrapExceptions, null, new object[] { body, endpoint, method }, null);
+            if (isArray) return (TResult)(object)data;
+            return data.Length > 0 ? (TResult)data.GetValue(0) : default;
+        }
+
+        /// <summary>
+        /// Sends a request to the backend and reads its data as <typeparamref name="TResult"/>: an array of data, or the first datum.
+        /// </summary>
+        protected async Task<TResult> ApiRequestAs<TResult>(ApiRequestOpts opts, bool assignBuildId = false) {
+            var body = await this.SendApiRequest(opts, assignBuildId);
+            return this.ReadDataAs<TResult>(body, opts.endpoint, opts.method.Method);
+        }
         
         private async Task<T[]> ApiRequest<T>(
             HttpMethod method,
@@ -46,11 +154,11 @@ namespace TalreZa.Methods {
             bool assignBuildId=false
         ) where T : IResultDatum {
             var opts = new ApiRequestOpts {
-                Method = method,
-                Endpoint = endpoint,
-                RequestBody = requestBody,
-                QueryParameters = query,
-                VersionEndpoint = versionEndpoint
+                method = method,
+                endpoint = endpoint,
+                requestBody = requestBody,
+                query = query,
+                versionEndpoint = versionEndpoint
             };
             return await this.ApiRequest<T>(opts, assignBuildId);
         }
@@ -104,7 +212,7 @@ namespace TalreZa.Methods {
         
         protected async Task<T[]> ApiRequestGet<T>(ApiRequestOpts opts)
             where T : IResultDatum {
-            return await this.ApiRequestGet<T>(opts.Endpoint, opts.QueryParameters, opts.VersionEndpoint);
+            return await this.ApiRequestGet<T>(opts.endpoint, opts.query, opts.versionEndpoint);
         }
         
         protected async Task<T[]> ApiRequestGet<T>(
@@ -128,7 +236,7 @@ namespace TalreZa.Methods {
 
         protected async Task<T[]> ApiRequestPost<T>(ApiRequestOpts opts)
             where T : IResultDatum {
-            return await this.ApiRequestPost<T>(opts.Endpoint, opts.RequestBody, opts.QueryParameters);
+            return await this.ApiRequestPost<T>(opts.endpoint, opts.requestBody, opts.query);
         }
 
         protected async Task<T[]> ApiRequestPut<T>(
@@ -165,12 +273,12 @@ namespace TalreZa.Methods {
             var httpClient = new HttpClient();
             var httpMethod = InferHttpMethod(opts);
             var requestMessage = new HttpRequestMessage(httpMethod, requestUri);
-            if (opts.Body != null) {
-                requestMessage.Content = new StringContent(JsonConvert.SerializeObject(opts.Body, JSON_SETTINGS), Encoding.UTF8, "application/json");
+            if (opts.requestBody != null) {
+                requestMessage.Content = new StringContent(JsonConvert.SerializeObject(opts.requestBody, JSON_SETTINGS), Encoding.UTF8, "application/json");
             }
             
-            if (opts.Headers != null) {
-                foreach (var kvp in opts.Headers) {
+            if (opts.headers != null) {
+                foreach (var kvp in opts.headers) {
                     requestMessage.Headers.Add(kvp.Key, kvp.Value);
                 }
             }
@@ -180,19 +288,19 @@ namespace TalreZa.Methods {
         }
 
         public MigrationBase FindMigrationByInVersion(int requestedVersion) {
-            return this.migrations.Find(x => x.InVersion == requestedVersion);
+            return this.migrations.Find(x => x.inVersion == requestedVersion);
         }
         
         public MigrationBase FindMigrationByOutVersion(int requestedVersion) {
-            return this.migrations.Find(x => x.OutVersion == requestedVersion);
+            return this.migrations.Find(x => x.outVersion == requestedVersion);
         }
 
         public MigrationBase FindMigrationByInputType(Type t) {
-            return this.migrations.Find(x => x.InfoInType.IsAssignableFrom(t));
+            return this.migrations.Find(x => x.inType.IsAssignableFrom(t));
         }
         
         public MigrationBase FindMigrationByOutputType(Type t) {
-            return this.migrations.Find(x => x.InfoOutType.IsAssignableFrom(t));
+            return this.migrations.Find(x => x.outType.IsAssignableFrom(t));
         }
 
         public void RegisterMigration<TInfoIn, TInfoOut>(int outVersion, Func<TInfoIn, TInfoOut> migrator)
@@ -204,10 +312,10 @@ namespace TalreZa.Methods {
             var inVersion = outVersion - 1;
 
             var migrationLink = new MigrationChainLink {
-                InfoInType = inType,
-                InfoOutType = outType,
-                InVersion = inVersion,
-                OutVersion = outVersion
+                inType = inType,
+                outType = outType,
+                inVersion = inVersion,
+                outVersion = outVersion
             };
 
             var migration = new Migration<TInfoIn, TInfoOut>(migrationLink, migrator);
@@ -217,10 +325,10 @@ namespace TalreZa.Methods {
 
         protected IModelBase<TInfo> Migrate<TInfo>(IModelBase<TInfo> datum) where TInfo : class {
             IModelBase<TInfo> MigrateStep(IModelBase<TInfo> datum) {
-                var currentInfoModel = this.migrationChain[datum.Info.GetType().Name];
-                var nextModel = datum.UpgradeModel(sdk, currentInfoModel.InVersion, this.migrations, currentInfoModel);
+                if (!this.migrationChain.TryGetValue(datum.info.GetType().Name, out var currentInfoModel)) return datum;
+                var nextModel = datum.UpgradeModel(sdk, currentInfoModel.inVersion, this.migrations, currentInfoModel);
                 if (nextModel == null) return default;
-                if (datum.Info.GetType().Name == nextModel.Info.GetType().Name) return datum;
+                if (datum.info.GetType().Name == nextModel.info.GetType().Name) return datum;
                 return MigrateStep(nextModel);
             }
 
@@ -288,7 +396,7 @@ namespace TalreZa.Methods {
         }
         
         protected void ThrowDeserializationFailure<T>(Response<T> response, string endpoint, string method) where T : IResultDatum {
-            if (response.Data == null && response.Errors == null) {
+            if (response.data == null && response.errors == null) {
                 var req = new BadRequestState(endpoint, method);
                 sdk.ApiErrors.Add(req, null);
                 sdk.ShowErrorScreen("");
@@ -398,6 +506,22 @@ namespace TalreZa.Methods {
                 shouldRemoveBinaryInfo = true;
             }
         }
+
+        public static string ComputeSha256Hash(string value) {
+            var hash = System.Security.Cryptography.SHA256.HashData(Encoding.UTF8.GetBytes(value));
+            return Convert.ToHexString(hash).ToLowerInvariant();
+        }
+
+        protected HttpMethod InferHttpMethod(ExternalApiRequestOpts opts) {
+            if (opts.method != null) return opts.method;
+            if (opts.isS3Upload) return HttpMethod.Put;
+            return opts.requestBody != null ? HttpMethod.Post : HttpMethod.Get;
+        }
+
+        /// <summary>
+        /// The editor always asks for the raw binary info.
+        /// </summary>
+        protected bool ShouldAppendRaw() => this.sdk.IsEditor;
 
         public bool ShouldSetBuildId() => !this.sdk.MoonSdkFeature.HasFlag(SdkFeature.SkipBuildPackaged) || this.sdk.ClientOptions == null || this.sdk.ClientOptions.Environment != ClientEnvironment.Packaged;
     }

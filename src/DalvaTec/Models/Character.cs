@@ -51,6 +51,16 @@ public class Character<TInfo> : ModelBase<TInfo>, ICharacter<TInfo>, IModelBase<
 		set;
 	}
 
+	public string adminName { get; set; }
+
+	public string email { get; set; }
+
+	public object lockouts { get; set; }
+
+	public object purchases { get; set; }
+
+	public object locations { get; set; }
+
 	[Token(Token = "0x6000213")]
 	public Character() { }
 }

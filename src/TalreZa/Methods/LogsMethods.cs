@@ -12,6 +12,8 @@ namespace TalreZa.Methods
 {
     public class LogsMethods : MethodsBase
     {
+        public LogsMethods(DalvaTecBase sdk) : base(sdk) { }
+
         public const int maxSingleLogSize = 131072; // 128 KB
         private const int maxLogEventsSize = 204800; // 200 KB
 

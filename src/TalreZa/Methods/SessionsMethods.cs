@@ -7,13 +7,15 @@ using TalreZa.Logic.Contexts;
 using TalreZa.Methods.Opts;
 using System.Runtime.InteropServices;
 using TalreZa.Api;
-using TalreZa.Methods.Opts.SessionMethodOpts;
+using static TalreZa.Methods.Opts.SessionMethodOpts;
 using TalreZa.Models;
 
 namespace TalreZa.Methods
 {
     public class SessionsMethods : MethodsBase
     {
+        public SessionsMethods(DalvaTecBase sdk) : base(sdk) { }
+
         /// <summary>
         /// Deletes in all realms.
         /// </summary>

@@ -10,6 +10,8 @@ using TalreZa.Models;
 
 namespace TalreZa.Methods {
     public class CharactersMethods : MethodsBase {
+        public CharactersMethods(DalvaTecBase sdk) : base(sdk) { }
+
         public async Task<ICharacter<TInfo>> DeleteCharacter<TInfo>(string id) where TInfo : class => (await Delete<Character<TInfo>[]>($"app/characters/{id}"))[0];
         public async Task<ICharacter<object>> DeleteCharacter(string id) => await DeleteCharacter<object>(id);
 

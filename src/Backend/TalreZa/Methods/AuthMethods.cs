@@ -11,6 +11,8 @@ namespace TalreZa.Methods
 {
     public class AuthMethods : MethodsBase
     {
+        public AuthMethods(DalvaTecBase sdk) : base(sdk) { }
+
         public async Task<IAuth> SignUp(string email, string password)
         {
             try

@@ -35,4 +35,8 @@ namespace TalreZa.Models
 		// Token: 0x1700013A RID: 314
 		public JToken originalJson { get; set; }
 	}
+
+	public class SyncItem : SyncItem<object>
+	{
+	}
 }

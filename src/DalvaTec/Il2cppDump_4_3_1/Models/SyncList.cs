@@ -25,5 +25,9 @@ namespace TalreZa.Models
 
 		// Token: 0x1700013F RID: 319
 		public JToken originalJson { get; set; }
+
+		public object[] items { get; set; }
+
+		public object types { get; set; }
 	}
 }

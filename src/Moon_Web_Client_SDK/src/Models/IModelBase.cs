@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using Newtonsoft.Json;
+using TalreZa.Methods;
 namespace TalreZa.Models
 {
     [JsonObject(MemberSerialization = MemberSerialization.OptIn)]
@@ -24,5 +26,6 @@ namespace TalreZa.Models
         byte[] binaryInfo { get; set; }
         [JsonProperty]
         string binaryInfoHash { get; set; }
+        IModelBase<TInfo> UpgradeModel(DalvaTecBase sdk, int inVersion, List<MigrationBase> migrations, MigrationChainLink link);
     }
 }

@@ -31,6 +31,12 @@ namespace TalreZa
         private readonly string realmKeyPrefix = "mbrealm_";
         private readonly string realmBackupKeyPrefix = "mbrealmbackup_";
 
+        public MoonOfflineBackendSDK(DalvaTecBase rootSdk, IKeyValueStore store)
+        {
+            this.RootSDK = rootSdk;
+            this.store = store;
+        }
+
         public async Task<IAccount<T>> CreateAccount<T>(IAccount<T> account)
         {
             account.Id = String.IsNullOrEmpty(account.Id) ? Guid.NewGuid().ToString() : account.Id;

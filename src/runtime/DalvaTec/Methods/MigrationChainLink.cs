@@ -1,3 +1,5 @@
+using System;
+
 namespace TalreZa.Methods
 {
     public class MigrationChainLink
@@ -5,5 +7,9 @@ namespace TalreZa.Methods
         public string version;
         public MigrationChainLink previousVersion;
         public MigrationChainLink nextVersion;
+        public Type inType;
+        public Type outType;
+        public int inVersion;
+        public int outVersion;
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Net.Http;
 using TalreZa.Models;
+using Newtonsoft.Json;
 
 namespace TalreZa.Exceptions
 {
@@ -13,12 +14,17 @@ namespace TalreZa.Exceptions
         private readonly ApiError[] _errors;
         private readonly string _endpoint;
         private readonly string _method;
-        private readonly string _requestUri;
-        private readonly object _requestBody;
+        private string _requestUri;
+        private object _requestBody;
 
         private static string ProcessErrorMessages(ApiError[] errors, string endpoint, string method, string requestUri = null, object requestBody = null, string responseBody = null)
         {
-            return null;
+            var messages = (errors ?? new ApiError[0]).Select(e => string.IsNullOrEmpty(e.type) ? e.message : $"{e.type}: {e.message}");
+            var message = $"{method} {endpoint} failed: {string.Join("; ", messages)}";
+            if (requestUri != null) message += $"\nRequest: {requestUri}";
+            if (requestBody != null) message += $"\nRequest body: {TruncateString(requestBody as string ?? JsonConvert.SerializeObject(requestBody), 1000)}";
+            if (responseBody != null) message += $"\nResponse body: {TruncateString(responseBody, 1000)}";
+            return message;
         }
 
         /// <summary>
@@ -47,23 +53,67 @@ namespace TalreZa.Exceptions
         public object RequestBody => _requestBody;
 
         public ApiException(ApiError[] errors, string endpoint, string method) 
-            : base() { }
+            : base(ProcessErrorMessages(errors, endpoint, method))
+        {
+            _errors = errors;
+            _endpoint = endpoint;
+            _method = method;
+        }
 
         public ApiException(ApiError[] errors, string endpoint, string method, string requestUri, object requestBody = null, string responseBody = null)
-            : base() { }
+            : base(ProcessErrorMessages(errors, endpoint, method, requestUri, requestBody, responseBody))
+        {
+            _errors = errors;
+            _endpoint = endpoint;
+            _method = method;
+            _requestUri = requestUri;
+            _requestBody = requestBody;
+        }
+
+        public void SetRequestUri(string requestUri) => _requestUri = requestUri;
+
+        public void SetRequestBody(object requestBody) => _requestBody = requestBody;
 
         public static void HandleApiError(DateTime requestStartTime, string endpoint, string method, string requestUri, int throttleCount, int retryCount, object requestBody = null, string responseBody = null, Exception exception = null, int? safeRetriesLeft = null, int? errorRetriesLeft = null, int? statusCode = null, object userProperties = null, string accountId = null)
         {
+            ApiError[] errors = null;
+            try
+            {
+                errors = JsonConvert.DeserializeAnonymousType(responseBody ?? "", new { errors = new ApiError[0] })?.errors;
+            }
+            catch (JsonException)
+            {
+            }
+            if (exception != null)
+            {
+                errors = new[] { new ApiError { message = exception.Message, type = exception.GetType().Name, exception = exception, stackTrace = exception.StackTrace } };
+            }
+            errors ??= new[] { new ApiError { message = TruncateString(responseBody, 1000) ?? "no response", type = statusCode?.ToString() } };
+            var message = string.Join("; ", errors.Select(e => e.message));
+
+            new AnalyticsEvent().ReportError(requestStartTime, requestUri, method, message, throttleCount, retryCount, statusCode?.ToString(), accountId);
+
+            switch (statusCode)
+            {
+                case 404: throw new NotFoundException(message);
+                case 401:
+                case 403: throw new PermissionException(message);
+                case 429: throw new TooManyRequestsException(message);
+                case 503: throw new ServiceUnavailableException(message);
+                case 504: throw new GatewayTimeoutException(requestUri);
+                default: throw new ApiException(errors, endpoint, method, requestUri, requestBody, responseBody);
+            }
         }
 
         internal static bool IsAuthEndpoint(string endpoint)
         {
-            return false;
+            return endpoint != null && endpoint.TrimStart('/').StartsWith("auth", StringComparison.OrdinalIgnoreCase);
         }
 
         public static string TruncateString(string input, int maxLength)
         {
-            return null;
+            if (input == null || input.Length <= maxLength) return input;
+            return input.Substring(0, maxLength) + "...";
         }
     }
 }

@@ -5,11 +5,11 @@ namespace TalreZa.Exceptions
     /// </summary>
     public class GatewayTimeoutException : TalreZaException
     {
-        public GatewayTimeoutException(string requestUri) : base() { }
+        public GatewayTimeoutException(string requestUri) : base(GetErrorMessage(requestUri)) { }
 
         private static string GetErrorMessage(string requestUri)
         {
-            return null;
+            return $"The request to {requestUri} timed out.";
         }
     }
 }

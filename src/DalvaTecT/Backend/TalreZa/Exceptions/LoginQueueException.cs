@@ -7,6 +7,6 @@ namespace TalreZa.Exceptions
     /// </summary>
     public class LoginQueueException : TalreZaException
     {
-        public LoginQueueException(string message, string? callStack = null, string? method = null, string? baseUrl = null, string? endpoint = null, object? requestBody = null) : base() { }
+        public LoginQueueException(string message, string? callStack = null, string? method = null, string? baseUrl = null, string? endpoint = null, object? requestBody = null) : base(message) { }
     }
 }

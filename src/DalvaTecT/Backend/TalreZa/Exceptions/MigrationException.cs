@@ -5,6 +5,6 @@ namespace TalreZa.Exceptions
     /// </summary>
     public class MigrationException : TalreZaException
     {
-        public MigrationException(string message) : base() { }
+        public MigrationException(string message) : base(message) { }
     }
 }

@@ -7,11 +7,11 @@ namespace TalreZa.Exceptions
     /// </summary>
     public class MissingTokenException : TalreZaException
     {
-        public MissingTokenException(string tokenType, string method, string endpoint) : base() { }
+        public MissingTokenException(string tokenType, string method, string endpoint) : base(ErrorMessage(tokenType, method, endpoint)) { }
 
         private static string ErrorMessage(string tokenType, string method, string endpoint)
         {
-            return null;
+            return $"{method} {endpoint} needs a {tokenType} token, and none is set.";
         }
     }
 }

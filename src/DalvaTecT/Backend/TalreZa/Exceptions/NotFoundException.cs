@@ -11,7 +11,8 @@ namespace TalreZa.Exceptions
 
         private static string ProcessErrorMessages(string table, string? id = null, string? realmId = null)
         {
-            return null;
+            if (id == null && realmId == null) return table;
+            return $"{table} item{(id != null ? $" with ID {id}" : "")} not found{(realmId != null ? $" in realm {realmId}" : "")}.";
         }
 
         /// <summary>
@@ -35,6 +36,11 @@ namespace TalreZa.Exceptions
         /// <param name="table">Table that the item was not found in.</param>
         /// <param name="id">Record ID that was not found.</param>
         public NotFoundException(string table, string? id = null, string? realmId = null) 
-            : base() { }
+            : base(ProcessErrorMessages(table, id, realmId))
+        {
+            _table = table;
+            _id = id;
+            _realmId = realmId;
+        }
     }
 }

@@ -7,11 +7,13 @@ namespace TalreZa.Exceptions
     /// </summary>
     public class OfflineApiException : TalreZaException
     {
-        public OfflineApiException(object method, string endpoint, bool wentOfflineDuringRequest) : base() { }
+        public OfflineApiException(object method, string endpoint, bool wentOfflineDuringRequest) : base(GetErrorMessage(method, endpoint, wentOfflineDuringRequest)) { }
 
         private static string GetErrorMessage(object method, string endpoint, bool wentOfflineDuringRequest)
         {
-            return null;
+            return wentOfflineDuringRequest
+                ? $"{method} {endpoint} was cancelled because the SDK went offline during the request."
+                : $"{method} {endpoint} is an online-only API and the SDK is in offline mode.";
         }
     }
 }

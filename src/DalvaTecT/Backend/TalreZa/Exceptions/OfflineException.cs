@@ -6,6 +6,6 @@ namespace TalreZa.Exceptions
     /// </summary>
     public class OfflineException : TalreZaException
     {
-        public OfflineException(string message) : base() { }
+        public OfflineException(string message) : base(message) { }
     }
 }

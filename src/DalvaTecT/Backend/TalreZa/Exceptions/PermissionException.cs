@@ -6,6 +6,6 @@ namespace TalreZa.Exceptions
     /// </summary>
     public class PermissionException : TalreZaException
     {
-        public PermissionException(string message) : base() { }
+        public PermissionException(string message) : base(message) { }
     }
 }

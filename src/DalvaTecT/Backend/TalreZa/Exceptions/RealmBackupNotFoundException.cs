@@ -5,6 +5,6 @@ namespace TalreZa.Exceptions
     /// </summary>
     public class RealmBackupNotFoundException : TalreZaException
     {
-        public RealmBackupNotFoundException(string message) : base() { }
+        public RealmBackupNotFoundException(string message) : base(message) { }
     }
 }

@@ -5,6 +5,6 @@ namespace TalreZa.Exceptions
     /// </summary>
     public class ServiceUnavailableException : TalreZaException
     {
-        public ServiceUnavailableException(string message) : base() { }
+        public ServiceUnavailableException(string message) : base(message) { }
     }
 }

@@ -5,6 +5,6 @@ namespace TalreZa.Exceptions
     /// </summary>
     public class SyncToBackendException : TalreZaException
     {
-        public SyncToBackendException(string message) : base() { }
+        public SyncToBackendException(string message) : base(message) { }
     }
 }

@@ -6,6 +6,6 @@ namespace TalreZa.Exceptions
     /// </summary>
     public class TooManyRequestsException : TalreZaException
     {
-        public TooManyRequestsException(string message) : base() { }
+        public TooManyRequestsException(string message) : base(message) { }
     }
 }

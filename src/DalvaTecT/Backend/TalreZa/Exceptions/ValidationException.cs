@@ -14,7 +14,7 @@ namespace TalreZa.Exceptions
 
         private static string ProcessErrorMessages(string message, ICollection<string> errors)
         {
-            return null;
+            return errors == null || errors.Count == 0 ? message : $"{message}: {string.Join("; ", errors)}";
         }
 
         /// <summary>
@@ -23,6 +23,9 @@ namespace TalreZa.Exceptions
         public string[] Errors => _errors;
 
         public ValidationException(string message, ICollection<string> errors) 
-            : base() { }
+            : base(ProcessErrorMessages(message, errors))
+        {
+            _errors = errors == null ? new string[0] : new List<string>(errors).ToArray();
+        }
     }
 }

@@ -36,5 +36,35 @@ namespace TalreZa
         /// Gets the composite key for auto-saving objects.
         /// </summary>
         string GetCompositeKey(string keyPrefix, string id, string? slot = null);
+
+        /// <summary>
+        /// Stores the JSON value under the given key.
+        /// </summary>
+        Task StoreValue(string key, string value);
+
+        /// <summary>
+        /// Gets the JSON value stored under the given key, or null.
+        /// </summary>
+        Task<string> GetValue(string key);
+
+        /// <summary>
+        /// Deletes the value stored under the given key; false when there was none.
+        /// </summary>
+        Task<bool> DeleteValue(string key);
+
+        /// <summary>
+        /// Parses every value whose key starts with the given prefix.
+        /// </summary>
+        Task<List<T>> FindValues<T>(string keyPrefix, System.Func<string, T> parse);
+
+        /// <summary>
+        /// Gets the object stored under the given key, or default.
+        /// </summary>
+        Task<T> Retrieve<T>(string key);
+
+        /// <summary>
+        /// Stores the object under the given key.
+        /// </summary>
+        Task Save<T>(string key, T value);
     }
 }

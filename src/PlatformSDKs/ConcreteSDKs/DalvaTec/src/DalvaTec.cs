@@ -1,4 +1,5 @@
 using System.Net.Http;
+using TalreZa.Exceptions;
 using TalreZa.Models;
 using TalreZa.Models.Responses;
 
@@ -32,12 +33,13 @@ namespace TalreZa
         public DalvaTec(string authHeader)
         {
             this.SetAuthHeader(authHeader);
+            this.Construct();
         }
         
         /// <summary>
         /// Creates a new instance of the DalvaTec 
         /// </summary>
-        public DalvaTec() {}
+        public DalvaTec() { this.Construct(); }
         
         /// <summary>
         /// Creates a new instance of the DalvaTec 
@@ -47,6 +49,15 @@ namespace TalreZa
             this.client = httpClient;
             this.store = store;
             this.userPropertiesStore = new OfflineKeyValueStore();
+            this.Construct();
+        }
+
+        /// <summary>
+        /// Whether the backend answered <paramref name="endpoint"/> that the player must log in first.
+        /// </summary>
+        public static bool IsLoginRequired(string body, string endpoint)
+        {
+            return !ApiException.IsAuthEndpoint(endpoint) && body != null && body.Contains("\"LoginRequired\"");
         }
     }
 }

@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
+using TalreZa.Api;
 using TalreZa.Methods;
 using TalreZa.Models;
+using TalreZa.Networking;
 using TalreZa.Models.Responses;
 using Newtonsoft.Json;
 using OfflineKeyValueStore = TalreZa.Models.OfflineKeyValueStore;
@@ -247,6 +250,76 @@ namespace TalreZa
         /// </summary>
         public bool isOffline;
 
+        /// <summary>
+        /// Used to call the backend's named API actions.
+        /// </summary>
+        public ApiMethods api;
+
+        /// <summary>
+        /// Sessions, accounts, apps and realms as the backend holds them.
+        /// </summary>
+        public DataStore DataStore;
+
+        /// <summary>
+        /// Realm administration.
+        /// </summary>
+        public RealmsMethods AdminMethods => realms;
+
+        /// <summary>
+        /// The SDK's HTTP client for asset uploads.
+        /// </summary>
+        public NetworkClient HttpClient;
+
+        /// <summary>
+        /// Plugins the game hands in, e.g. session plugins.
+        /// </summary>
+        public List<object> plugins = new List<object>();
+
+        /// <summary>
+        /// What the SDK logs and verifies.
+        /// </summary>
+        public SdkLogLevel MoonSdkLogLevel;
+
+        /// <summary>
+        /// Optional SDK features.
+        /// </summary>
+        public SdkFeature MoonSdkFeature;
+
+        /// <summary>
+        /// Options of the game client.
+        /// </summary>
+        public ClientOptions ClientOptions = new ClientOptions();
+
+        /// <summary>
+        /// Whether the game runs in the editor.
+        /// </summary>
+        public bool IsEditor;
+
+        /// <summary>
+        /// The editor's assets.
+        /// </summary>
+        public EditorSettings EditorSettings = new EditorSettings();
+
+        /// <summary>
+        /// Asset IDs by content hash.
+        /// </summary>
+        public Dictionary<string, int> AssetMap = new Dictionary<string, int>();
+
+        /// <summary>
+        /// The game's local data index.
+        /// </summary>
+        public LocalDataIndex LocalDataIndex = new LocalDataIndex();
+
+        /// <summary>
+        /// Requests that the backend answered badly.
+        /// </summary>
+        public Dictionary<BadRequestState, object> ApiErrors = new Dictionary<BadRequestState, object>();
+
+        /// <summary>
+        /// Called with the response body when an error screen should be shown.
+        /// </summary>
+        public Action<string> OnErrorScreen;
+
 
         /// <summary>
         /// Number of GlobalThrottleCount responses. Used for debugging only.
@@ -420,8 +493,13 @@ namespace TalreZa
             this.hasGottenLoginQueueData = hasGottenData;
         }
         
-        void Construct()
+        protected void Construct()
         {
+            if (this.client == null)
+            {
+                this.client = new TalreZaHttpClient();
+            }
+
             if (this.store == null)
             {
                 this.store = new OfflineKeyValueStore();
@@ -448,6 +526,10 @@ namespace TalreZa
             this.sync = new SyncMethods(this);
             this.twitch = new TwitchMethods(this);
             this.gatekeeper = new GatekeeperMethods(this);
+            this.loginQueue = new LoginQueueMethods(this);
+            this.api = new ApiMethods(this);
+            this.DataStore = new DataStore(this);
+            this.HttpClient = new NetworkClient(this);
 
         }
 
@@ -562,8 +644,35 @@ namespace TalreZa
         /// <returns>The offline backend interface.</returns>
         public IOfflineCapableBackend GetOfflineBackend()
         {
-            return client as IOfflineCapableBackend;
+            return new MoonOfflineBackendSDK(this, this.store);
         }
+
+        /// <summary>
+        /// The plugins of type <typeparamref name="T"/> that the game handed in.
+        /// </summary>
+        public IEnumerable<T> GetPluginsOfType<T>() => plugins.OfType<T>();
+
+        /// <summary>
+        /// Shows the error screen for a bad response.
+        /// </summary>
+        public void ShowErrorScreen(string body) => OnErrorScreen?.Invoke(body);
+
+        /// <summary>
+        /// The HTTP client that the SDK sends its requests through.
+        /// </summary>
+        public ITalreZaHttpClient GetHttpClient() => client;
+
+        public async Task<IAccount<object>> GetAccount(string id) => await accounts.GetAccount(id);
+
+        public async Task<ICharacter<object>> GetCharacter(string id) => await characters.GetCharacter(id);
+
+        public async Task<IRealm<object>> GetRealm(string id) => await realms.GetRealm(id);
+
+        public async Task<IList<IRealmBackup<object>>> ListRealmBackups(string realmId, int? slotNumber = null) => await realms.ListRealmBackups(realmId, slotNumber);
+
+        public Task<IRealmBackup<TInfo>> ConvertRealmToRealmBackup<TInfo>(IRealm<TInfo> realm, int slotNumber) => Task.FromResult<IRealmBackup<TInfo>>(RealmBackup<TInfo>.FromRealm(realm, slotNumber));
+
+        public Task<IRealm<TInfo>> ConvertRealmBackupToRealm<TInfo>(IRealmBackup<TInfo> backup) => Task.FromResult<IRealm<TInfo>>(Realm<TInfo>.FromRealmBackup(backup));
 
         /// <summary>
         /// Warn if something is wrong with tokens

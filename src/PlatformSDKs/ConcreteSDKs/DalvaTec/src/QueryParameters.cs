@@ -72,6 +72,11 @@ namespace TalreZa
         public bool? selectAll;
 
         /// <summary>
+        /// The binary info flags to ask for.
+        /// </summary>
+        public BinaryInfo? BinaryInfo;
+
+        /// <summary>
         /// Method to help populate Dictionary with filters data.
         /// </summary>
         /// <param name="parameters">Data with parameters</param>
@@ -80,6 +85,15 @@ namespace TalreZa
         void AddParameter(ref List<string>  parameters, string key, string value)
         {
             parameters.Add($"{key}={WebUtility.UrlEncode(value)}");
+        }
+
+        /// <summary>
+        /// The parameters as a query string to append to an endpoint, or an empty string when none is set.
+        /// </summary>
+        public string Stringify()
+        {
+            var query = this.ToString();
+            return query.Length == 0 ? "" : "?" + query;
         }
 
         /// <inheritdoc />
@@ -150,6 +164,11 @@ namespace TalreZa
             if (selectAll != null)
             {
                 this.AddParameter(ref parameters, "selectAll", selectAll.ToString());
+            }
+
+            if (BinaryInfo != null)
+            {
+                this.AddParameter(ref parameters, "binaryInfo", ((int)BinaryInfo).ToString());
             }
 
 

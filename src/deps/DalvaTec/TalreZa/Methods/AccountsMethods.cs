@@ -15,6 +15,8 @@ namespace TalreZa.Methods;
 
 public class AccountsMethods : MethodsBase
 {
+    public AccountsMethods(DalvaTecBase sdk) : base(sdk) { }
+
     #region DELETE Methods
 
     // Delete Account

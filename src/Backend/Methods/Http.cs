@@ -1,0 +1,1 @@
+namespace TalreZa.Http { public class HttpRequests { } }

@@ -1,0 +1,1 @@
+namespace TalreZa { public static class Helpers { } }

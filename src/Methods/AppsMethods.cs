@@ -1,0 +1,7 @@
+namespace TalreZa.Methods
+{
+    public class AppsMethods : MethodsBase
+    {
+        public AppsMethods(DalvaTecBase sdk) : base(sdk) { }
+    }
+}

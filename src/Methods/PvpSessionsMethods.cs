@@ -1,0 +1,7 @@
+namespace TalreZa.Methods
+{
+    public class PvpSessionsMethods : MethodsBase
+    {
+        public PvpSessionsMethods(DalvaTecBase sdk) : base(sdk) { }
+    }
+}

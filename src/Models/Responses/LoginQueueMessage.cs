@@ -1,0 +1,1 @@
+namespace TalreZa.Models.Responses { public class LoginQueueMessage { public string Response; } }

@@ -1,0 +1,1 @@
+namespace TalreZa.Client { public class BackendApi { } }

@@ -1,0 +1,23 @@
+using System;
+
+namespace TalreZa
+{
+    [Flags]
+    public enum BinaryInfo
+    {
+        Raw = 1,
+        Full = 2,
+        Uncompressed = 4
+    }
+
+    public enum IInfoType
+    {
+        NetworkRequestSetting,
+        Metadata
+    }
+
+    public enum AssetIndexType
+    {
+        SpawnpointObject
+    }
+}
