@@ -261,6 +261,11 @@ namespace TalreZa
         public DataStore DataStore;
 
         /// <summary>
+        /// The ID of the game's own realm, where game-wide sessions are kept.
+        /// </summary>
+        public string GameId;
+
+        /// <summary>
         /// Realm administration.
         /// </summary>
         public RealmsMethods AdminMethods => realms;
