@@ -60,6 +60,13 @@ namespace TalreZa.Models
 
     public class PingSessionsInput : IPingSessionsInput
     {
+        public PingSessionsInput(IEnumerable<string> realmIds, string serverId, int expiresIn)
+        {
+            _realmIds = realmIds;
+            _serverId = serverId;
+            _expiresIn = expiresIn;
+        }
+
         private IEnumerable<string> _realmIds;
         public IEnumerable<string> realmIds
         {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
 namespace TalreZa.Models
@@ -14,6 +15,19 @@ namespace TalreZa.Models
             set
             {
                 _expiresAt = value;
+            }
+        }
+
+        private List<int> _failedIndexes;
+        public List<int> failedIndexes
+        {
+            get
+            {
+                return _failedIndexes;
+            }
+            set
+            {
+                _failedIndexes = value;
             }
         }
 

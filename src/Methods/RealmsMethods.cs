@@ -9,8 +9,16 @@ namespace TalreZa.Methods
     {
         public RealmsMethods(DalvaTecBase sdk) : base(sdk) { }
 
-        public async Task<IRealm<object>> GetRealm(string id) => throw new NotImplementedException();
+        /// <summary>
+        /// Retrieves a realm by ID.
+        /// </summary>
+        /// <returns>the realm, or null if no realm has this ID.</returns>
+        public async Task<IRealm<object>> GetRealm(string id) => await Get<Realm<object>>($"realms/{id}");
 
-        public async Task<IList<IRealmBackup<object>>> ListRealmBackups(string realmId, int? slotNumber = null) => throw new NotImplementedException();
+        /// <summary>
+        /// Lists the backups of a realm: those of every slot, or of the given slot only.
+        /// </summary>
+        public async Task<IList<IRealmBackup<object>>> ListRealmBackups(string realmId, int? slotNumber = null)
+            => await Get<RealmBackup<object>[]>($"realms/{realmId}/backups" + (slotNumber == null ? "" : $"?slot={slotNumber}"));
     }
 }

@@ -15,5 +15,12 @@ namespace TalreZa.Models {
 		/// <value>Gets or sets a <see cref="System.String"/> value.</value>
 		[JsonProperty]
 		string id { get; set; }
+
+		/// <summary>
+		/// The realm of this application.
+		/// </summary>
+		/// <value>Gets or sets a <see cref="Realm{TInfo}"/> value.</value>
+		[JsonProperty]
+		Realm<object> realm { get; set; }
 	}
 }

@@ -10,6 +10,18 @@ namespace TalreZa.Models {
 
 		[JsonProperty]
 		string id { get; set; }
+
+		/// <summary>
+		/// The config's data; sent with its signature in <see cref="sig"/>.
+		/// </summary>
+		[JsonProperty]
+		object data { get; }
+
+		/// <summary>
+		/// The base64 signature of <see cref="data"/>.
+		/// </summary>
+		[JsonProperty]
+		string sig { get; set; }
 	}
 
 	/// <summary>

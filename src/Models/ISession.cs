@@ -51,6 +51,27 @@ namespace TalreZa.Models {
 		/// <value>Gets or sets a <see cref="Boolean"/> value.</value>
 	   [JsonProperty]
 		bool expired { get; set; }
+
+		/// <summary>
+		/// The identifier of this session.
+		/// </summary>
+		/// <value>Gets or sets a <see cref="System.String"/> value.</value>
+		[JsonProperty]
+		string id { get; set; }
+
+		/// <summary>
+		/// Where this session is stored when it is registered.
+		/// </summary>
+		/// <value>Gets or sets a <see cref="SessionScope"/> value.</value>
+		[JsonProperty]
+		SessionScope applyTo { get; set; }
+
+		/// <summary>
+		/// A number in seconds until this session will expire.
+		/// </summary>
+		/// <value>Gets or sets a <see cref="System.Int32"/> value.</value>
+		[JsonProperty]
+		Nullable<int> expiresIn { get; set; }
 	}
 
 	/// <summary>

@@ -1,3 +1,4 @@
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace TalreZa.Models {
@@ -14,5 +15,11 @@ namespace TalreZa.Models {
 		/// Any errors returned with the response.
 		/// </summary>
 		public ApiError[] errors;
+
+		/// <summary>
+		/// The body the function returned, as JSON.
+		/// </summary>
+		[JsonProperty("body")]
+		public string Body { get; set; }
 	}
 }

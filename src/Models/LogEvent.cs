@@ -17,5 +17,12 @@ namespace TalreZa.Models {
 		/// </summary>
 		/// <value>Gets or sets a <see cref="System.UInt64"/> value.</value>
 		public ulong? timestamp { get; set; }
+
+		public LogEvent() {
+		}
+
+		public LogEvent(string message) {
+			this.message = message;
+		}
 	}
 }

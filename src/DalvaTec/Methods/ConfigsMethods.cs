@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 
 using TalreZa.Models;
+using TalreZa.Models.Responses;
 using TalreZa.Methods.Opts;
 
 using static TalreZa.Methods.Opts.ConfigMethodOpts;
@@ -129,6 +130,24 @@ namespace TalreZa.Methods
       var upsertedConfigs = await this.UpsertConfig(conf);
       
       return upsertedConfigs;
+    }
+
+    /// <summary>
+    /// Reads the server flags config; its Data is null when there is none.
+    /// </summary>
+    public async Task<ConfigFlagsResponse> GetFlags(string configId)
+    {
+      var resp = await this.moonClient.SendHttpMethod("/api/configs/getOne", HttpMoon.Post, new
+      {
+        id = configId,
+      });
+
+      if (resp.data is null)
+        return new ConfigFlagsResponse();
+
+      var configs = await resp.GetResponse<Config<ConfigServerFlagInfo>[]>();
+
+      return new ConfigFlagsResponse { Data = configs[0].info };
     }
   }
 }

@@ -8,6 +8,11 @@ namespace TalreZa.Methods
   {
     public GatekeeperMethods(DalvaTecBase sdk) : base(sdk) { }
 
+    /// <summary>
+    /// The gatekeeper is called at the SDK's gatekeeperBaseUrl when it is set.
+    /// </summary>
+    protected override string moonBaseUrl => this.sdk.gatekeeperBaseUrl;
+
     public async Task<GatekeeperEndpointsFromId> GetEndpoints(IGatekeeperOpts opts)
     {
       var resp = await this.moonClient.SendHttpMethod("/api/gatekeeper/getEndpoints", HttpMoon.Post, new

@@ -18,6 +18,15 @@ public class Config<TInfo> : ModelBase<TInfo>, IConfig<TInfo>, IModelBase<TInfo>
 		set;
 	}
 
+	public object data { get; set; }
+
+	public string sig { get; set; }
+
 	[Token(Token = "0x6000217")]
 	public Config() { }
+
+	public Config(object data)
+	{
+		this.data = data;
+	}
 }

@@ -7,6 +7,8 @@ namespace TalreZa.Models;
 [Token(Token = "0x200007A")]
 public class Entitlement<TInfo> : IEntitlement<TInfo>, IResultDatum
 {
+	public string id { get; set; }
+
 	[Token(Token = "0x17000049")]
 	[field: Token(Token = "0x4000228")]
 	[field: FieldOffset(Offset = "0x0")]
@@ -72,6 +74,12 @@ public class Entitlement<TInfo> : IEntitlement<TInfo>, IResultDatum
 		[Token(Token = "0x600022A")]
 		set;
 	}
+
+	public bool activated { get; set; }
+
+	public string updatedAt { get; set; }
+
+	public TInfo info { get; set; }
 
 	[Token(Token = "0x1700004F")]
 	[field: Token(Token = "0x400022E")]

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using Il2CppDummyDll;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace TalreZa.Models;
@@ -31,5 +33,31 @@ public class GameplayLog : IGameplayLog, IResultDatum
 		[Token(Token = "0x6000243")]
 		[Address(RVA = "0x8B1740", Offset = "0x8B0B40", VA = "0x1808B1740", Slot = "7")]
 		set;
+	}
+
+	public GameplayLog()
+	{
+	}
+
+	public GameplayLog(IEnumerable<ILogEvent> events)
+	{
+		this.events = events.Select(e => new LogEvent(e.message) { timestamp = e.timestamp }).ToList();
+	}
+
+	public GameplayLog(string message)
+	{
+		events = new List<LogEvent> { new LogEvent(message) };
+	}
+
+	/// <summary>
+	/// A log of one message: the object as JSON.
+	/// </summary>
+	public GameplayLog(object messageObject) : this(JsonConvert.SerializeObject(messageObject))
+	{
+	}
+
+	public IEnumerable<LogEvent> ToLogEvents()
+	{
+		return events;
 	}
 }

@@ -17,4 +17,14 @@ public class ServerFlags
 		[Address(RVA = "0x91F1E0", Offset = "0x91E5E0", VA = "0x18091F1E0")]
 		set;
 	}
+
+	public ServerFlags() { }
+
+	/// <summary>
+	/// The server flags that a flags config's info holds.
+	/// </summary>
+	public ServerFlags(ConfigServerFlagInfo info)
+	{
+		this.SaveToS3 = info.Flags.SaveToS3;
+	}
 }

@@ -27,6 +27,14 @@ namespace TalreZa.Models
         private readonly IKeyValueStore keyValueStore;
 
         /// <summary>
+        ///     Keeps the <see cref="Properties.UserProperties"/> in <c>keyValueStore</c>, e.g. the SDK's <c>userPropertiesStore</c>.
+        /// </summary>
+        public UserProperties(IKeyValueStore keyValueStore)
+        {
+            this.keyValueStore = keyValueStore;
+        }
+
+        /// <summary>
         ///     Parse and update the <see cref="Properties.UserProperties"/> with the ones in <c>responseBody</c>.
         ///     Then invoke <see cref="EventNames.userProperties"/> with the result.
         /// </summary>
@@ -117,7 +125,7 @@ namespace TalreZa.Models
 
             try
             {
-                await UpdateAndInvokeUserProperties(userProperties);
+                await UpdateIfValuesChanged(userProperties);
             }
             catch (Exception)
             {

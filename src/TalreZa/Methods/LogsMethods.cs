@@ -70,7 +70,7 @@ namespace TalreZa.Methods
             var totalSize = 0;
             foreach (var logEvent in gameplayLog.ToLogEvents())
             {
-                totalSize += logEvent.Message?.Length ?? 0;
+                totalSize += logEvent.message?.Length ?? 0;
             }
 
             if (totalSize > maxSingleLogSize)
@@ -105,7 +105,7 @@ namespace TalreZa.Methods
                     {
                         var current = logEventEn.Current;
 
-                        if (string.IsNullOrEmpty(current.Message))
+                        if (string.IsNullOrEmpty(current.message))
                         {
                             hasCurrent = logEventEn.MoveNext();
                             if (!hasCurrent)
@@ -115,7 +115,7 @@ namespace TalreZa.Methods
                             continue;
                         }
 
-                        totalSize += Encoding.UTF8.GetByteCount(current.Message);
+                        totalSize += Encoding.UTF8.GetByteCount(current.message);
 
                         if (totalSize > maxLogEventsSize && eventsBatch.Count > 0)
                         {

@@ -28,7 +28,7 @@ namespace TalreZa.Methods
                 return null;
             }
 
-            await DeleteSession(res.Id);
+            await DeleteSession(res.id);
 
             return res;
         }
@@ -40,7 +40,7 @@ namespace TalreZa.Methods
             var session = Session.DeserializeFromData<Session<object>>(sessionRet);
 
             //If we don't have an expiration in the future we return early, this isn't a real session to send info for.
-            if (session.Expires < DateTime.Now)
+            if (session.expires < DateTime.Now)
                 return session;
             
             var plugins = Instance.GetPluginsOfType<ISessionHandlerPlugin>();
@@ -73,7 +73,7 @@ namespace TalreZa.Methods
             
             var sessionDatas = await Instance.DataStore.FindManySessions(opts.GameId ?? "");
             
-            var sessions = sessionDatas.Where(session => session.Expires > DateTime.Now).Select(Session.DeserializeFromData<Session<TInfo>>).Where(session => opts.IncludeAppRealmSessions || session.RealmId != realm.Id).ToArray();
+            var sessions = sessionDatas.Where(session => session.expires > DateTime.Now).Select(Session.DeserializeFromData<Session<TInfo>>).Where(session => opts.IncludeAppRealmSessions || session.realmId != realm.id).ToArray();
             
             var plugins = Instance.GetPluginsOfType<ISessionPlugin>();
 
@@ -123,9 +123,9 @@ namespace TalreZa.Methods
                 {
                     //If the incoming session is a realm that uses nested authentication, we should use app ID.
                     var incomingRealm = await Instance.AdminMethods.GetRealm(realmId);
-                    if (incomingRealm != null && incomingRealm.Settings.IsServer != true)
+                    if (incomingRealm != null && incomingRealm.settings.isServer != true)
                     {
-                        serverId = incomingRealm.AppId;
+                        serverId = incomingRealm.appId;
                     }
                     else
                     {
@@ -149,7 +149,7 @@ namespace TalreZa.Methods
             {
                 foreach (var plugin in plugins)
                 {
-                    if (opts.ApplyChildPlugins != true && sessionData.RealmId != realm.Id)
+                    if (opts.ApplyChildPlugins != true && sessionData.realmId != realm.id)
                     {
                         continue;
                     }
@@ -190,36 +190,36 @@ namespace TalreZa.Methods
                 throw new AccountNotFoundException();
             }
 
-            switch (session.ApplyTo)
+            switch (session.applyTo)
             {
                 //Default behavior, sessions are stored in both the parent and child - parent in game realm server, child in app server.
                 case SessionScope.App:
                     // We need to check the realm is different from the With Realm, to ensure we don't create a session for the same realm twice.
-                    app = await Instance.DataStore.FindOneApp(session.AppId);
-                    if (app.Id != session.AppId && session.RealmId != app.Realm.Id)
+                    app = await Instance.DataStore.FindOneApp(session.appId);
+                    if (session.realmId != app.realm.id)
                     {
                         var appSession = new Session<TInfo>(session);
-                        appSession.ApplyTo = SessionScope.Static;
-                        appSession.RealmId = app.Realm.Id;
+                        appSession.applyTo = SessionScope.Static;
+                        appSession.realmId = app.realm.id;
 
                         await UpdateSession(appSession, expiresIn);
                     }
 
-                    session.ApplyTo = SessionScope.Static;
-                    session.RealmId = session.AppId;       
-                    session.AppId = TalreZaConstants.TalreZaAppId;
+                    session.applyTo = SessionScope.Static;
+                    session.realmId = session.appId;       
+                    session.appId = TalreZaConstants.TalreZaAppId;
                     
                     break;
                 //Only parent, sessions are stored in the game realm server.
                 case SessionScope.Static:
-                    session.AppId = GameId;
-                    session.RealmId = GameId;
+                    session.appId = GameId;
+                    session.realmId = GameId;
                     break;
                 
                 //Only child, session are stored in the app realm server.
                 case SessionScope.Nested:
-                    realm = await Instance.DataStore.FindOneRealm(session.RealmId);
-                    session.AppId = realm.AppId;
+                    realm = await Instance.DataStore.FindOneRealm(session.realmId);
+                    session.appId = realm.appId;
                     break;
             }
             
@@ -234,7 +234,7 @@ namespace TalreZa.Methods
         /// <exception cref="AccountNotFoundException">Account must exist</exception>
         public async Task<ISession<TInfo>> RegisterSession<TInfo>(Session<TInfo> session, string accountId)
         {
-            return await RegisterSession(session, accountId, session.ExpiresIn);
+            return await RegisterSession(session, accountId, session.expiresIn);
         }
 
         /// <summary>
@@ -302,7 +302,7 @@ namespace TalreZa.Methods
         {
             var newSession = new Session(session, expiresIn ?? 60).SerializeToData();
 
-            var returned = (await Instance.DataStore.UpdateManySessions(session.RealmId, new[] {newSession}))[0];
+            var returned = (await Instance.DataStore.UpdateManySessions(session.realmId, new[] {newSession}))[0];
 
             return Session.DeserializeFromData<Session<TInfo>>(returned);
         }
@@ -314,7 +314,7 @@ namespace TalreZa.Methods
         /// <returns>A session object</returns>
         public async Task<ISession<TInfo>> UpdateSession<TInfo>(ISession<TInfo> session)
         {
-            return await UpdateSession(session, session.ExpiresIn);
+            return await UpdateSession(session, session.expiresIn);
         }
         
         /// <summary>
@@ -325,9 +325,9 @@ namespace TalreZa.Methods
         /// <returns>List of ints for failed updates</returns>
         public async Task<SessionPingsResult> PingSessions(IPingSessionsInput sessionPings)
         {
-            var failed = await Instance.DataStore.PingSessions(sessionPings.RealmIds, sessionPings.ExpiresIn, sessionPings.ServerId);
+            var failed = await Instance.DataStore.PingSessions(sessionPings.realmIds, sessionPings.expiresIn, sessionPings.serverId);
             
-            return new SessionPingsResult(){FailedIndexes = failed};
+            return new SessionPingsResult(){failedIndexes = failed};
         }
         
         /// <summary>
@@ -354,15 +354,15 @@ namespace TalreZa.Methods
         [Obsolete("This method will be removed in a future update, please use the `UpdateSession` or `CreateSession` methods instead.")]
         public async Task<ISession<TInfo>> UpsertSession<TInfo>(ISession<TInfo> session, int? expiresIn)
         {
-            var accountSessionsUnformatted = await Instance.DataStore.FindManySessions(session.RealmId);
+            var accountSessionsUnformatted = await Instance.DataStore.FindManySessions(session.realmId);
 
             // Only take sessions that aren't expired.
             var accountSessionData = accountSessionsUnformatted
                 .Select(Session.DeserializeFromData<Session<TInfo>>)
-                .Where(sess => sess.Expires > DateTime.Now)
+                .Where(sess => sess.expires > DateTime.Now)
                 .ToArray();
 
-            var matchingSession = accountSessionData.FirstOrDefault(sess => sess.Id == session.Id);
+            var matchingSession = accountSessionData.FirstOrDefault(sess => sess.id == session.id);
             
             if (matchingSession != null)
             {
@@ -380,7 +380,7 @@ namespace TalreZa.Methods
         [Obsolete("This method will be removed in a future update, please use the `UpdateSession` method instead.")]
         public async Task<ISession<TInfo>> UpsertSession<TInfo>(ISession<TInfo> session)
         {
-            return await UpsertSession(session, session.ExpiresIn);
+            return await UpsertSession(session, session.expiresIn);
         }
     }
 }

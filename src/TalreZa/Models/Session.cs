@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using Newtonsoft.Json;
 using Il2CppDummyDll;
 
@@ -124,5 +126,25 @@ namespace TalreZa.Models
 		public Session()
 		{
 		}
+
+		/// <summary>
+		/// A copy of <paramref name="session"/>.
+		/// </summary>
+		public Session(ISession<TInfo> session)
+		{
+			Session.Populate(session, this);
+		}
+
+		public string id { get; set; }
+
+		public SessionScope applyTo { get; set; }
+
+		public int? expiresIn { get; set; }
+
+		/// <summary>
+		/// When this session expires, in local time (<see cref="DateTime.MinValue"/> when it has no expiry).
+		/// </summary>
+		[JsonIgnore]
+		public DateTime expires => expiresAt == null ? DateTime.MinValue : DateTimeOffset.Parse(expiresAt, CultureInfo.InvariantCulture).LocalDateTime;
 	}
 }

@@ -80,5 +80,7 @@ namespace TalreZa
         Task<IRealm<object>> StoreRealmForRainyDay(IRealm realm);
 
         Task<Account> UpdateAccountIdAndKey(string oldId, string newId);
+
+        Task UpsertAfterResolution<T>(ConflictInfo<T> conflict);
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using TalreZa.Models;
 
@@ -21,8 +22,9 @@ namespace TalreZa.Contracts
     }
 
     /// <summary>
-    /// An auth record as the backend stores it.
+    /// An auth record as the backend stores it; every member is sent.
     /// </summary>
+    [JsonObject(MemberSerialization.OptOut)]
     public class MBAuth : IAuth
     {
         public string id { get; set; }

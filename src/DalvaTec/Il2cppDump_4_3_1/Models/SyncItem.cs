@@ -1,3 +1,4 @@
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace TalreZa.Models
@@ -38,5 +39,22 @@ namespace TalreZa.Models
 
 	public class SyncItem : SyncItem<object>
 	{
+		[JsonProperty]
+		public ObjectType Type { get; set; }
+
+		[JsonProperty]
+		public string ObjectId { get; set; }
+
+		[JsonProperty]
+		public int Rev { get; set; }
+
+		[JsonProperty]
+		public int? SlotNumber { get; set; }
+
+		[JsonProperty]
+		public bool IsConflicts { get; set; }
+
+		[JsonProperty]
+		public int LocalRev { get; set; }
 	}
 }

@@ -26,8 +26,13 @@ namespace TalreZa.Models
 		// Token: 0x1700013F RID: 319
 		public JToken originalJson { get; set; }
 
+		[JsonProperty]
 		public object[] items { get; set; }
 
+		[JsonProperty]
 		public object types { get; set; }
+
+		[JsonProperty]
+		public List<SyncItem> SyncItems { get; set; } = new List<SyncItem>();
 	}
 }

@@ -39,11 +39,11 @@ namespace TalreZa
 
         public async Task<IAccount<T>> CreateAccount<T>(IAccount<T> account)
         {
-            account.Id = String.IsNullOrEmpty(account.Id) ? Guid.NewGuid().ToString() : account.Id;
-            account.CreatedAt ??= DateTime.Now.ToString();
-            account.ModifiedAt = DateTime.Now.ToString();
-            account.Rev = MoonDataTypeUtilities.ComputeRevision(account);
-            await this.store.StoreValue(accountKeyPrefix + account.Id, JsonConvert.SerializeObject(account, JSON_SETTINGS));
+            account.id = String.IsNullOrEmpty(account.id) ? Guid.NewGuid().ToString() : account.id;
+            account.createdAt ??= DateTime.Now.ToString();
+            account.updatedAt = DateTime.Now.ToString();
+            account.revision = MoonDataTypeUtilities.ComputeRevision(account);
+            await this.store.StoreValue(accountKeyPrefix + account.id, JsonConvert.SerializeObject(account, JSON_SETTINGS));
 
             await StoreAccountForRainyDay(account);
 
@@ -54,11 +54,11 @@ namespace TalreZa
 
         public async Task<ICharacter<TInfo>> CreateCharacter<TInfo>(ICharacter<TInfo> character)
         {
-            character.Id = String.IsNullOrEmpty(character.Id) ? Guid.NewGuid().ToString() : character.Id;
-            character.ModifiedAt = DateTime.Now.ToString();
-            character.CreatedAt ??= DateTime.Now.ToString();
-            character.Rev = MoonDataTypeUtilities.ComputeRevision(character);
-            await this.store.StoreValue(characterKeyPrefix + character.Id, JsonConvert.SerializeObject(character, JSON_SETTINGS));
+            character.id = String.IsNullOrEmpty(character.id) ? Guid.NewGuid().ToString() : character.id;
+            character.updatedAt = DateTime.Now.ToString();
+            character.createdAt ??= DateTime.Now.ToString();
+            character.revision = MoonDataTypeUtilities.ComputeRevision(character);
+            await this.store.StoreValue(characterKeyPrefix + character.id, JsonConvert.SerializeObject(character, JSON_SETTINGS));
 
             await StoreCharacterForRainyDay(character);
 
@@ -69,11 +69,11 @@ namespace TalreZa
 
         public async Task<IRealm<TInfo>> CreateRealm<TInfo>(IRealm<TInfo> realm)
         {
-            realm.Id = string.IsNullOrEmpty(realm.Id) ? Guid.NewGuid().ToString() : realm.Id;
-            realm.ModifiedAt = DateTime.Now.ToString();
-            realm.CreatedAt ??= DateTime.Now.ToString();
-            realm.Rev = MoonDataTypeUtilities.ComputeRevision(realm);
-            await this.store.StoreValue($"{realmKeyPrefix}{realm.Id}_{realm.SlotNumber.ToString()}", JsonConvert.SerializeObject(realm, JSON_SETTINGS));
+            realm.id = string.IsNullOrEmpty(realm.id) ? Guid.NewGuid().ToString() : realm.id;
+            realm.updatedAt = DateTime.Now.ToString();
+            realm.createdAt ??= DateTime.Now.ToString();
+            realm.revision = MoonDataTypeUtilities.ComputeRevision(realm);
+            await this.store.StoreValue($"{realmKeyPrefix}{realm.id}", JsonConvert.SerializeObject(realm, JSON_SETTINGS));
 
             await StoreRealmForRainyDay(realm);
 
@@ -121,7 +121,7 @@ namespace TalreZa
         {
             string accountData = await this.store.GetValue(accountKeyPrefix + id);
 
-            return JsonConvert.DeserializeObject<Account<TInfo>>(accountData, JSON_SETTINGS);
+            return accountData == null ? null : JsonConvert.DeserializeObject<Account<TInfo>>(accountData, JSON_SETTINGS);
         }
 
         public async Task<IAccount<object>> GetAccount(string id, AccountMethodOpts.AccountOpts opts = null) => await this.GetAccount<object>(id, opts);
@@ -129,7 +129,7 @@ namespace TalreZa
         public async Task<IList<IAccount<TInfo>>> GetAccounts<TInfo>(AccountMethodOpts.AccountAdminOnlyOpts opts = null)
             where TInfo : class
         {
-            return await this.store.FindValues(accountKeyPrefix, (v) => JsonConvert.DeserializeObject<Account<TInfo>>(v, JSON_SETTINGS));
+            return await this.store.FindValues<IAccount<TInfo>>(accountKeyPrefix, (v) => JsonConvert.DeserializeObject<Account<TInfo>>(v, JSON_SETTINGS));
         }
         public async Task<IList<IAccount<object>>> GetAccounts(AccountMethodOpts.AccountAdminOnlyOpts opts = null) => (await this.GetAccounts<object>(opts)).Select(e => e as IAccount<object>).ToList();
 
@@ -138,14 +138,14 @@ namespace TalreZa
         {
             string characterData = await this.store.GetValue($"{characterKeyPrefix}{id}");
 
-            return JsonConvert.DeserializeObject<Character<TInfo>>(characterData, JSON_SETTINGS);
+            return characterData == null ? null : JsonConvert.DeserializeObject<Character<TInfo>>(characterData, JSON_SETTINGS);
         }
         public async Task<ICharacter<object>> GetCharacter(string id, CharacterMethodOpts.CharacterOpts opts = null) => await this.GetCharacter<object>(id, opts);
 
         public async Task<IList<ICharacter<TInfo>>> GetCharacters<TInfo>(CharacterMethodOpts.CharacterAdminOnlyOpts opts = null)
             where TInfo : class
         {
-            return await this.store.FindValues(characterKeyPrefix, (v) => JsonConvert.DeserializeObject<Character<TInfo>>(v, JSON_SETTINGS));
+            return await this.store.FindValues<ICharacter<TInfo>>(characterKeyPrefix, (v) => JsonConvert.DeserializeObject<Character<TInfo>>(v, JSON_SETTINGS));
         }
         public async Task<IList<ICharacter<object>>> GetCharacters(CharacterMethodOpts.CharacterAdminOnlyOpts opts = null) => (await this.GetCharacters<object>(opts)).Select(e => e as ICharacter<object>).ToList();
 
@@ -170,7 +170,7 @@ namespace TalreZa
 
         public async Task<IList<IRealm<TInfo>>> GetRealms<TInfo>(RealmMethodOpts.RealmAdminOnlyOpts opts = null)
         {
-            return await this.store.FindValues(realmKeyPrefix, (v) => JsonConvert.DeserializeObject<Realm<TInfo>>(v, JSON_SETTINGS));
+            return await this.store.FindValues<IRealm<TInfo>>(realmKeyPrefix, (v) => JsonConvert.DeserializeObject<Realm<TInfo>>(v, JSON_SETTINGS));
         }
 
         public async Task<IList<IRealm<object>>> GetRealms(RealmMethodOpts.RealmAdminOnlyOpts opts = null) => (await this.GetRealms<object>(opts)).Select(e => e as IRealm<object>).ToList();
@@ -186,14 +186,14 @@ namespace TalreZa
         /// </summary>
         public async Task<IAccount<T>> UpsertAccount<T>(IAccount<T> account, AccountMethodOpts.AccountOpts opts = null)
         {
-            account.Id = String.IsNullOrEmpty(account.Id) ? Guid.NewGuid().ToString() : account.Id;
+            account.id = String.IsNullOrEmpty(account.id) ? Guid.NewGuid().ToString() : account.id;
 
 
-            account.CreatedAt ??= DateTime.Now.ToString();
-            account.ModifiedAt = DateTime.Now.ToString();
+            account.createdAt ??= DateTime.Now.ToString();
+            account.updatedAt = DateTime.Now.ToString();
 
-            account.Rev = MoonDataTypeUtilities.ComputeRevision(account);
-            await this.store.StoreValue(accountKeyPrefix + account.Id, JsonConvert.SerializeObject(account, JSON_SETTINGS));
+            account.revision = MoonDataTypeUtilities.ComputeRevision(account);
+            await this.store.StoreValue(accountKeyPrefix + account.id, JsonConvert.SerializeObject(account, JSON_SETTINGS));
 
             await StoreAccountForRainyDay(account);
 
@@ -213,13 +213,13 @@ namespace TalreZa
         /// </summary>
         public async Task<ICharacter<TInfo>> UpsertCharacter<TInfo>(ICharacter<TInfo> character, CharacterMethodOpts.CharacterOpts opts = null)
         {
-            character.Id = String.IsNullOrEmpty(character.Id) ? Guid.NewGuid().ToString() : character.Id;
+            character.id = String.IsNullOrEmpty(character.id) ? Guid.NewGuid().ToString() : character.id;
 
 
-            character.ModifiedAt = DateTime.Now.ToString();
-            character.CreatedAt ??= DateTime.Now.ToString();
-            character.Rev = MoonDataTypeUtilities.ComputeRevision(character);
-            await this.store.StoreValue(characterKeyPrefix + character.Id, JsonConvert.SerializeObject(character, JSON_SETTINGS));
+            character.updatedAt = DateTime.Now.ToString();
+            character.createdAt ??= DateTime.Now.ToString();
+            character.revision = MoonDataTypeUtilities.ComputeRevision(character);
+            await this.store.StoreValue(characterKeyPrefix + character.id, JsonConvert.SerializeObject(character, JSON_SETTINGS));
 
             await StoreCharacterForRainyDay(character);
 
@@ -239,13 +239,13 @@ namespace TalreZa
 
         public async Task<IRealm<TInfo>> UpsertRealm<TInfo>(IRealm<TInfo> realm, RealmMethodOpts.RealmOpts opts = null)
         {
-            realm.Id = string.IsNullOrEmpty(realm.Id) ? Guid.NewGuid().ToString() : realm.Id;
+            realm.id = string.IsNullOrEmpty(realm.id) ? Guid.NewGuid().ToString() : realm.id;
 
 
-            realm.ModifiedAt = DateTime.Now.ToString();
-            realm.CreatedAt ??= DateTime.Now.ToString();
-            realm.Rev = MoonDataTypeUtilities.ComputeRevision(realm);
-            await this.store.StoreValue($"{realmKeyPrefix}{realm.Id}_{realm.SlotNumber.ToString()}", JsonConvert.SerializeObject(realm, JSON_SETTINGS));
+            realm.updatedAt = DateTime.Now.ToString();
+            realm.createdAt ??= DateTime.Now.ToString();
+            realm.revision = MoonDataTypeUtilities.ComputeRevision(realm);
+            await this.store.StoreValue($"{realmKeyPrefix}{realm.id}", JsonConvert.SerializeObject(realm, JSON_SETTINGS));
 
             await StoreRealmForRainyDay(realm);
 
@@ -254,30 +254,30 @@ namespace TalreZa
 
         public async Task<IAccount<T>> StoreAccountForRainyDay<T>(IAccount<T> account)
         {
-            account.Id = String.IsNullOrEmpty(account.Id) ? Guid.NewGuid().ToString() : account.Id;
-            account.CreatedAt ??= DateTime.Now.ToString();
+            account.id = String.IsNullOrEmpty(account.id) ? Guid.NewGuid().ToString() : account.id;
+            account.createdAt ??= DateTime.Now.ToString();
 
-            if (account.ModifiedAt == null)
+            if (account.updatedAt == null)
             {
-                account.ModifiedAt = DateTime.Now.ToString();
-                account.Rev = MoonDataTypeUtilities.ComputeRevision(account);
+                account.updatedAt = DateTime.Now.ToString();
+                account.revision = MoonDataTypeUtilities.ComputeRevision(account);
             }
 
-            await this.store.StoreValue(accountKeyPrefix + account.Id, JsonConvert.SerializeObject(account, JSON_SETTINGS));
+            await this.store.StoreValue(accountKeyPrefix + account.id, JsonConvert.SerializeObject(account, JSON_SETTINGS));
             return account;
         }
         public async Task<IAccount<object>> StoreAccountForRainyDay(IAccount account)
         {
-            account.Id = String.IsNullOrEmpty(account.Id) ? Guid.NewGuid().ToString() : account.Id;
-            account.CreatedAt ??= DateTime.Now.ToString();
+            account.id = String.IsNullOrEmpty(account.id) ? Guid.NewGuid().ToString() : account.id;
+            account.createdAt ??= DateTime.Now.ToString();
 
-            if (account.ModifiedAt == null)
+            if (account.updatedAt == null)
             {
-                account.ModifiedAt = DateTime.Now.ToString();
-                account.Rev = MoonDataTypeUtilities.ComputeRevision(account);
+                account.updatedAt = DateTime.Now.ToString();
+                account.revision = MoonDataTypeUtilities.ComputeRevision(account);
             }
 
-            await this.store.StoreValue(accountKeyPrefix + account.Id, JsonConvert.SerializeObject(account, JSON_SETTINGS));
+            await this.store.StoreValue(accountKeyPrefix + account.id, JsonConvert.SerializeObject(account, JSON_SETTINGS));
             return account;
         }
 
@@ -304,31 +304,31 @@ namespace TalreZa
         /// </summary>
         public async Task<ICharacter<T>> StoreCharacterForRainyDay<T>(ICharacter<T> character)
         {
-            character.Id = String.IsNullOrEmpty(character.Id) ? Guid.NewGuid().ToString() : character.Id;
-            character.CreatedAt ??= DateTime.Now.ToString();
+            character.id = String.IsNullOrEmpty(character.id) ? Guid.NewGuid().ToString() : character.id;
+            character.createdAt ??= DateTime.Now.ToString();
 
-            if (character.ModifiedAt == null)
+            if (character.updatedAt == null)
             {
-                character.ModifiedAt = DateTime.Now.ToString();
-                character.Rev = MoonDataTypeUtilities.ComputeRevision(character);
+                character.updatedAt = DateTime.Now.ToString();
+                character.revision = MoonDataTypeUtilities.ComputeRevision(character);
             }
 
-            await this.store.StoreValue(characterKeyPrefix + character.Id, JsonConvert.SerializeObject(character, JSON_SETTINGS));
+            await this.store.StoreValue(characterKeyPrefix + character.id, JsonConvert.SerializeObject(character, JSON_SETTINGS));
             return character;
         }
 
         public async Task<ICharacter<object>> StoreCharacterForRainyDay(ICharacter character)
         {
-            character.Id = String.IsNullOrEmpty(character.Id) ? Guid.NewGuid().ToString() : character.Id;
-            character.CreatedAt ??= DateTime.Now.ToString();
+            character.id = String.IsNullOrEmpty(character.id) ? Guid.NewGuid().ToString() : character.id;
+            character.createdAt ??= DateTime.Now.ToString();
 
-            if (character.ModifiedAt == null)
+            if (character.updatedAt == null)
             {
-                character.ModifiedAt = DateTime.Now.ToString();
-                character.Rev = MoonDataTypeUtilities.ComputeRevision(character);
+                character.updatedAt = DateTime.Now.ToString();
+                character.revision = MoonDataTypeUtilities.ComputeRevision(character);
             }
 
-            await this.store.StoreValue(characterKeyPrefix + character.Id, JsonConvert.SerializeObject(character, JSON_SETTINGS));
+            await this.store.StoreValue(characterKeyPrefix + character.id, JsonConvert.SerializeObject(character, JSON_SETTINGS));
             return character;
         }
 
@@ -354,16 +354,16 @@ namespace TalreZa
         /// </summary>
         public async Task<IRealm<TInfo>> StoreRealmForRainyDay<TInfo>(IRealm<TInfo> realm)
         {
-            realm.Id = string.IsNullOrEmpty(realm.Id) ? Guid.NewGuid().ToString() : realm.Id;
-            realm.CreatedAt ??= DateTime.Now.ToString();
+            realm.id = string.IsNullOrEmpty(realm.id) ? Guid.NewGuid().ToString() : realm.id;
+            realm.createdAt ??= DateTime.Now.ToString();
 
-            if (realm.ModifiedAt == null)
+            if (realm.updatedAt == null)
             {
-                realm.ModifiedAt = DateTime.Now.ToString();
-                realm.Rev = MoonDataTypeUtilities.ComputeRevision(realm);
+                realm.updatedAt = DateTime.Now.ToString();
+                realm.revision = MoonDataTypeUtilities.ComputeRevision(realm);
             }
 
-            await this.store.StoreValue($"{realmKeyPrefix}{realm.Id}_{realm.SlotNumber.ToString()}", JsonConvert.SerializeObject(realm, JSON_SETTINGS));
+            await this.store.StoreValue($"{realmKeyPrefix}{realm.id}", JsonConvert.SerializeObject(realm, JSON_SETTINGS));
             return realm;
         }
 
@@ -375,13 +375,13 @@ namespace TalreZa
         /// </summary>
         public async Task<IList<IRealmBackup<TInfo>>> ListRealmBackups<TInfo>(string id, int? slotNumber = null, RealmMethodOpts.RealmOpts opts = null)
         {
-            List<IRealmBackup<TInfo>> backups = await this.store.FindValues(realmBackupKeyPrefix, (v) => JsonConvert.DeserializeObject<RealmBackup<TInfo>>(v, JSON_SETTINGS));
+            List<IRealmBackup<TInfo>> backups = await this.store.FindValues<IRealmBackup<TInfo>>(realmBackupKeyPrefix + id, (v) => JsonConvert.DeserializeObject<RealmBackup<TInfo>>(v, JSON_SETTINGS));
 
 
             //We want all the realm backups, but we just want the one for the given slot if there is one :)
             if (slotNumber != null)
             {
-                backups = backups.Where((v) => v.SlotNumber == slotNumber).ToList();
+                backups = backups.Where((v) => v.slot == slotNumber).ToList();
             }
 
             return backups;
@@ -392,16 +392,16 @@ namespace TalreZa
         public async Task<IRealm<TInfo>> RestoreRealmBackup<TInfo>(string id, int slotNumber)
         {
             //Get the backup from the local store
-            IRealmBackup<TInfo> backup = (await ListRealmBackups<TInfo>(id, slotNumber)).Where((v) => v.SlotNumber == slotNumber).FirstOrDefault();
+            IRealmBackup<TInfo> backup = (await ListRealmBackups<TInfo>(id, slotNumber)).Where((v) => v.slot == slotNumber).FirstOrDefault();
 
 
             //Save the Realm to the local store
             string jsonData = JsonConvert.SerializeObject(await this.RootSDK.ConvertRealmBackupToRealm<TInfo>(backup));
             IRealm<TInfo> realm = JsonConvert.DeserializeObject<Realm<TInfo>>(jsonData);
 
-            realm.ModifiedAt = DateTime.Now.ToString();
-            realm.Rev = MoonDataTypeUtilities.ComputeRevision(realm);
-            await this.store.StoreValue($"{realmKeyPrefix}{realm.Id}_{realm.SlotNumber.ToString()}", JsonConvert.SerializeObject(realm, JSON_SETTINGS));
+            realm.updatedAt = DateTime.Now.ToString();
+            realm.revision = MoonDataTypeUtilities.ComputeRevision(realm);
+            await this.store.StoreValue($"{realmKeyPrefix}{realm.id}", JsonConvert.SerializeObject(realm, JSON_SETTINGS));
 
 
             return realm;
@@ -419,10 +419,10 @@ namespace TalreZa
             IRealmBackup<TInfo> backup = await this.RootSDK.ConvertRealmToRealmBackup(realm, slotNumber);
 
             // We need to save it and return it!
-            backup.CreatedAt = DateTime.Now.ToString();
-            backup.ModifiedAt = DateTime.Now.ToString();
-            backup.Rev = MoonDataTypeUtilities.ComputeRevision(backup);
-            await this.store.StoreValue($"{realmBackupKeyPrefix}{realm.Id}_{backup.SlotNumber}", JsonConvert.SerializeObject(backup, JSON_SETTINGS));
+            backup.createdAt = DateTime.Now.ToString();
+            backup.updatedAt = DateTime.Now.ToString();
+            backup.revision = MoonDataTypeUtilities.ComputeRevision(backup);
+            await this.store.StoreValue($"{realmBackupKeyPrefix}{realm.id}_{backup.slot}", JsonConvert.SerializeObject(backup, JSON_SETTINGS));
 
             return backup;
         }
@@ -437,9 +437,9 @@ namespace TalreZa
         /// </summary>
         public async Task<Account> UpdateAccountIdAndKey(string oldId, string newId)
         {
-            IAccount<object> acct = await this.GetAccount(oldId);
-            var _ = await this.store.DeleteValue($"{accountKeyPrefix}{acct.Id}");
-            acct.Id = newId;
+            Account acct = await this.store.Retrieve<Account>(accountKeyPrefix + oldId);
+            var _ = await this.store.DeleteValue($"{accountKeyPrefix}{acct.id}");
+            acct.id = newId;
 
             return (Account)(await this.CreateAccount(acct));
         }
@@ -459,11 +459,11 @@ namespace TalreZa
         {
 
 
-            List<IAccount<object>> accountList = await this.store.FindValues(accountKeyPrefix, (v) => JsonConvert.DeserializeObject<Account<object>>(v, JSON_SETTINGS));
-            List<ICharacter<object>> characterList = await this.store.FindValues(characterKeyPrefix, (v) => JsonConvert.DeserializeObject<Character<object>>(v, JSON_SETTINGS));
-            List<IRealm<object>> realmList = await this.store.FindValues(realmKeyPrefix, (v) => JsonConvert.DeserializeObject<Realm<object>>(v, JSON_SETTINGS));
+            List<IAccount<object>> accountList = await this.store.FindValues<IAccount<object>>(accountKeyPrefix, (v) => JsonConvert.DeserializeObject<Account<object>>(v, JSON_SETTINGS));
+            List<ICharacter<object>> characterList = await this.store.FindValues<ICharacter<object>>(characterKeyPrefix, (v) => JsonConvert.DeserializeObject<Character<object>>(v, JSON_SETTINGS));
+            List<IRealm<object>> realmList = await this.store.FindValues<IRealm<object>>(realmKeyPrefix, (v) => JsonConvert.DeserializeObject<Realm<object>>(v, JSON_SETTINGS));
 
-            List<IRealmBackup<object>> realmBackupList = await this.store.FindValues(realmBackupKeyPrefix, (v) => JsonConvert.DeserializeObject<RealmBackup<object>>(v, JSON_SETTINGS));
+            List<IRealmBackup<object>> realmBackupList = await this.store.FindValues<IRealmBackup<object>>(realmBackupKeyPrefix, (v) => JsonConvert.DeserializeObject<RealmBackup<object>>(v, JSON_SETTINGS));
 
 
             SyncList syncList = new SyncList();
@@ -481,11 +481,11 @@ namespace TalreZa
             }
 
             string accountListJson = JsonConvert.SerializeObject(syncList.SyncItems);
-            using var httpRequest = new HttpRequestMessage(HttpMethod.Post, $"{GeneralMethodOpts.DEFAULT_BASE_URL}{(int)ApiVersion.V2}/game/sync/keys");
+            using var httpRequest = new HttpRequestMessage(HttpMethod.Post, $"{this.RootSDK.baseUrl}{(int)ApiVersion.V2}/game/sync/keys");
             var content = new StringContent(accountListJson, System.Text.Encoding.UTF8, "application/json");
             httpRequest.Content = content;
 
-            HttpResponseMessage response = await this.RootSDK.GetHttpClient().SendAsync(httpRequest);
+            HttpResponseMessage response = await this.RootSDK.GetHttpClient().SendAsync(httpRequest, new System.Threading.CancellationTokenSource());
             string responseString = response.Content.ReadAsStringAsync().Result;
             SyncList resultList = JsonConvert.DeserializeObject<SyncList>(responseString);
             System.Diagnostics.Debug.WriteLine("resultList : " + resultList);
@@ -527,8 +527,8 @@ namespace TalreZa
                     syncList.Add(new SyncItem()
                     {
                         Type = ObjectType.Account,
-                        ObjectId = account.Id,
-                        Rev = account.Rev,
+                        ObjectId = account.id,
+                        Rev = account.revision,
                     });
                 }
                 else if (item is ICharacter<object> character)
@@ -536,17 +536,17 @@ namespace TalreZa
                     syncList.Add(new SyncItem()
                     {
                         Type = ObjectType.Character,
-                        ObjectId = character.Id,
-                        Rev = character.Rev,
+                        ObjectId = character.id,
+                        Rev = character.revision,
                     });
                 }
-                else if (item is IRealm<object> realm)
+                else if (item is IRealm<object> realm && item is not IRealmBackup<object>)
                 {
                     syncList.Add(new SyncItem()
                     {
                         Type = ObjectType.Realm,
-                        ObjectId = realm.Id,
-                        Rev = realm.Rev,
+                        ObjectId = realm.id,
+                        Rev = realm.revision,
                     });
                 }
                 else if (item is IRealmBackup<object> realmBackup)
@@ -554,9 +554,9 @@ namespace TalreZa
                     syncList.Add(new SyncItem()
                     {
                         Type = ObjectType.RealmBackup,
-                        ObjectId = realmBackup.RealmId,
-                        Rev = realmBackup.Rev,
-                        SlotNumber = realmBackup.SlotNumber,
+                        ObjectId = realmBackup.id,
+                        Rev = realmBackup.revision,
+                        SlotNumber = realmBackup.slot,
                     });
                 }
                 else
@@ -586,44 +586,44 @@ namespace TalreZa
             {
                 if (conflict)
                 {
-                    conflictInfo.DateTimeBodyAModified = (local as IAccount<object>)?.ModifiedAt;
+                    conflictInfo.DateTimeBodyAModified = (local as IAccount<object>)?.updatedAt;
                 }
                 else
                 {
-                    conflictInfo.DateTimeBodyBModified = (remote as IAccount<object>)?.ModifiedAt;
+                    conflictInfo.DateTimeBodyBModified = (remote as IAccount<object>)?.updatedAt;
                 }
             }
             else if (objectType == ObjectType.Character)
             {
                 if (conflict)
                 {
-                    conflictInfo.DateTimeBodyAModified = (local as ICharacter<object>)?.ModifiedAt;
+                    conflictInfo.DateTimeBodyAModified = (local as ICharacter<object>)?.updatedAt;
                 }
                 else
                 {
-                    conflictInfo.DateTimeBodyBModified = (remote as ICharacter<object>)?.ModifiedAt;
+                    conflictInfo.DateTimeBodyBModified = (remote as ICharacter<object>)?.updatedAt;
                 }
             }
             else if (objectType == ObjectType.RealmBackup)
             {
                 if (conflict)
                 {
-                    conflictInfo.DateTimeBodyAModified = (local as IRealmBackup<object>)?.ModifiedAt;
+                    conflictInfo.DateTimeBodyAModified = (local as IRealmBackup<object>)?.updatedAt;
                 }
                 else
                 {
-                    conflictInfo.DateTimeBodyBModified = (remote as IRealmBackup<object>)?.ModifiedAt;
+                    conflictInfo.DateTimeBodyBModified = (remote as IRealmBackup<object>)?.updatedAt;
                 }
             }
             else if (objectType == ObjectType.Realm)
             {
                 if (conflict)
                 {
-                    conflictInfo.DateTimeBodyAModified = (local as IRealm<object>)?.ModifiedAt;
+                    conflictInfo.DateTimeBodyAModified = (local as IRealm<object>)?.updatedAt;
                 }
                 else
                 {
-                    conflictInfo.DateTimeBodyBModified = (remote as IRealm<object>)?.ModifiedAt;
+                    conflictInfo.DateTimeBodyBModified = (remote as IRealm<object>)?.updatedAt;
                 }
             }
 
@@ -646,12 +646,12 @@ namespace TalreZa
                 {
                     continue;
                 }
-                IAccount<object> accountInQuestion = localAccounts.Find((a) => a.Id == syncResult.ObjectId);
+                IAccount<object> accountInQuestion = localAccounts.Find((a) => a.id == syncResult.ObjectId);
                 var exists = accountInQuestion != null;
 
                 IAccount<object> retrievedAccount = await this.RootSDK.GetAccount(syncResult.ObjectId);
 
-                if (!exists || syncResult.Rev == syncResult.LocalRev)
+                if (!exists || syncResult.Rev > syncResult.LocalRev)
                 {
                     await this.StoreAccountForRainyDay<object>(retrievedAccount);
                     continue;
@@ -670,12 +670,12 @@ namespace TalreZa
                     continue;
                 }
 
-                ICharacter<object> characterInQuestion = localCharacters.Find((c) => c.Id == syncResult.ObjectId);
+                ICharacter<object> characterInQuestion = localCharacters.Find((c) => c.id == syncResult.ObjectId);
                 var exists = characterInQuestion != null;
 
                 ICharacter<object> retrievedCharacter = await this.RootSDK.GetCharacter(syncResult.ObjectId);
 
-                if (!exists || syncResult.Rev == syncResult.LocalRev)
+                if (!exists || syncResult.Rev > syncResult.LocalRev)
                 {
                     await this.StoreCharacterForRainyDay<object>(retrievedCharacter);
                     continue;
@@ -693,12 +693,12 @@ namespace TalreZa
                 {
                     continue;
                 }
-                IRealm<object> realmInQuestion = localRealms.Find((r) => r.Id == syncResult.ObjectId);
+                IRealm<object> realmInQuestion = localRealms.Find((r) => r.id == syncResult.ObjectId);
                 var exists = realmInQuestion != null;
 
                 IRealm<object> retrievedRealm = await this.RootSDK.GetRealm(syncResult.ObjectId);
 
-                if (!exists || syncResult.Rev == syncResult.LocalRev)
+                if (!exists || syncResult.Rev > syncResult.LocalRev)
                 {
                     await this.StoreRealmForRainyDay<object>(retrievedRealm);
                     continue;
@@ -717,10 +717,10 @@ namespace TalreZa
                     continue;
                 }
 
-                IRealmBackup<object> local = localRealmBackups.Find((rb) => rb.RealmId == syncResult.ObjectId && rb.SlotNumber == syncResult.SlotNumber);
+                IRealmBackup<object> local = localRealmBackups.Find((rb) => rb.id == syncResult.ObjectId && rb.slot == syncResult.SlotNumber);
 
                 IList<IRealmBackup<object>> backups = await this.RootSDK.ListRealmBackups(syncResult.ObjectId, syncResult.SlotNumber);
-                IRealmBackup<object> remote = backups?.FirstOrDefault((r) => r.SlotNumber == syncResult.SlotNumber);
+                IRealmBackup<object> remote = backups?.FirstOrDefault((r) => r.slot == syncResult.SlotNumber);
 
                 this.AddConflict(conflicts, ObjectType.RealmBackup, syncResult.ObjectId, syncResult.LocalRev, local, true, remote, syncResult.Rev);
             }
@@ -763,20 +763,20 @@ namespace TalreZa
 
             if (conflict.ObjectType == ObjectType.Account)
             {
-                await UpsertAccount(JsonConvert.DeserializeObject<IAccount<object>>(data, JSON_SETTINGS));
+                await UpsertAccount(JsonConvert.DeserializeObject<Account<object>>(data, JSON_SETTINGS));
             }
             else if (conflict.ObjectType == ObjectType.Character)
             {
-                await UpsertCharacter(JsonConvert.DeserializeObject<ICharacter<object>>(data, JSON_SETTINGS));
+                await UpsertCharacter(JsonConvert.DeserializeObject<Character<object>>(data, JSON_SETTINGS));
             }
             else if (conflict.ObjectType == ObjectType.Realm)
             {
-                await UpsertRealm(JsonConvert.DeserializeObject<IRealm<object>>(data, JSON_SETTINGS));
+                await UpsertRealm(JsonConvert.DeserializeObject<Realm<object>>(data, JSON_SETTINGS));
             }
             else if (conflict.ObjectType == ObjectType.RealmBackup)
             {
-                IRealmBackup<object> backup = JsonConvert.DeserializeObject<IRealmBackup<object>>(data, JSON_SETTINGS);
-                await this.store.StoreValue($"{realmBackupKeyPrefix}{backup.RealmId}_{backup.SlotNumber}", data);
+                IRealmBackup<object> backup = JsonConvert.DeserializeObject<RealmBackup<object>>(data, JSON_SETTINGS);
+                await this.store.StoreValue($"{realmBackupKeyPrefix}{backup.id}_{backup.slot}", data);
             }
         }
 

@@ -1,10 +1,12 @@
+using System.Globalization;
+
 namespace TalreZa.Formatter
 {
     public class PelroRa
     {
         public static string ScientificToDecimalString(string scientificNotationString)
         {
-            return null;
+            return decimal.Parse(scientificNotationString, NumberStyles.Float, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
         }
     }
 }

@@ -4,6 +4,8 @@ public class App<TInfo> : ModelBase<TInfo>, IApp<TInfo>, IModelBase<TInfo>, IRes
 {
     public string id { get; set; }
 
+    public Realm<object> realm { get; set; }
+
     public App()
     {
     }

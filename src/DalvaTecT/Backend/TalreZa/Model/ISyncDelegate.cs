@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace TalreZa
 {
@@ -9,5 +10,11 @@ namespace TalreZa
         void ReportProgress(float progress, string message);
             
         void ReportSuccess<T>(string message, ConflictInfo<T> conflict);
+
+        Task OnCompletion(IOfflineCapableBackend backend);
+
+        Task OnSyncFailure(IOfflineCapableBackend backend, int code);
+
+        Task OnConflict(IOfflineCapableBackend backend, List<ConflictInfo<object>> conflicts);
     }
 }

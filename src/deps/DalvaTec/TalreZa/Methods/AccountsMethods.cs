@@ -51,14 +51,14 @@ public class AccountsMethods : MethodsBase
 
         // Create an untyped account.
         IAccount account = IAccount.Create(
-            response.Id,
-            response.Name,
-            response.DisplayName,
-            response.Info,
-            response.ConnectedPlayer,
-            response.LastActive,
-            response.Created,
-            response.Updated
+            response.id,
+            response.name,
+            response.displayName,
+            response.info,
+            response.connectedPlayer,
+            response.lastActive,
+            response.createdAt,
+            response.updatedAt
         );
 
         return account;
@@ -95,14 +95,14 @@ public class AccountsMethods : MethodsBase
 
         // Create an untyped account.
         IAccount account = IAccount.Create(
-            response.Id,
-            response.Name,
-            response.DisplayName,
-            response.Info,
-            response.ConnectedPlayer,
-            response.LastActive,
-            response.Created,
-            response.Updated
+            response.id,
+            response.name,
+            response.displayName,
+            response.info,
+            response.connectedPlayer,
+            response.lastActive,
+            response.createdAt,
+            response.updatedAt
         );
 
         return account;
@@ -136,14 +136,14 @@ public class AccountsMethods : MethodsBase
         IAccount[] account = response
             .Select(a =>
                 IAccount.Create(
-                    a.Id,
-                    a.Name,
-                    a.DisplayName,
-                    a.Info,
-                    a.ConnectedPlayer,
-                    a.LastActive,
-                    a.Created,
-                    a.Updated
+                    a.id,
+                    a.name,
+                    a.displayName,
+                    a.info,
+                    a.connectedPlayer,
+                    a.lastActive,
+                    a.createdAt,
+                    a.updatedAt
                 )
             )
             .ToArray();
@@ -191,14 +191,14 @@ public class AccountsMethods : MethodsBase
         IAccount[] account = response
             .Select(a =>
                 IAccount.Create(
-                    a.Id,
-                    a.Name,
-                    a.DisplayName,
-                    a.Info,
-                    a.ConnectedPlayer,
-                    a.LastActive,
-                    a.Created,
-                    a.Updated
+                    a.id,
+                    a.name,
+                    a.displayName,
+                    a.info,
+                    a.connectedPlayer,
+                    a.lastActive,
+                    a.createdAt,
+                    a.updatedAt
                 )
             )
             .ToArray();
@@ -247,18 +247,18 @@ public class AccountsMethods : MethodsBase
         ICharacter[] character = response
             .Select(c =>
                 ICharacter.Create(
-                    c.Id,
-                    c.AccountId,
-                    c.Realm,
-                    c.Name,
-                    c.AdminName,
-                    c.Email,
-                    c.Info,
-                    c.Created,
-                    c.Updated,
-                    c.Lockouts,
-                    c.Purchases,
-                    c.Locations
+                    c.id,
+                    c.accountId,
+                    c.realmId,
+                    c.name,
+                    c.adminName,
+                    c.email,
+                    c.info,
+                    c.createdAt,
+                    c.updatedAt,
+                    c.lockouts,
+                    c.purchases,
+                    c.locations
                 )
             )
             .ToArray();
@@ -307,16 +307,16 @@ public class AccountsMethods : MethodsBase
         IRealm[] realm = response
             .Select(r =>
                 IRealm.Create(
-                    r.Id,
-                    r.AccountId,
-                    r.Name,
-                    r.InstanceOfId,
-                    r.Status,
-                    r.Info,
-                    r.Created,
-                    r.Updated,
-                    r.Lockouts,
-                    r.Locations
+                    r.id,
+                    r.accountId,
+                    r.name,
+                    r.instanceOfId,
+                    r.status,
+                    r.info,
+                    r.createdAt,
+                    r.updatedAt,
+                    r.lockouts,
+                    r.locations
                 )
             )
             .ToArray();
@@ -371,7 +371,7 @@ public class AccountsMethods : MethodsBase
         AccountOpts? opts = null
     )
     {
-        string path = $"/accounts/{account.Id}";
+        string path = $"/accounts/{account.id}";
         Dictionary<string, string> query = new() { { "info", JsonUtil.Type<T>() }, };
 
         Account<T>[] response = await Fetch<Account<T>[]>(
@@ -391,14 +391,14 @@ public class AccountsMethods : MethodsBase
 
         // Create an untyped account.
         IAccount updatedAccount = IAccount.Create(
-            response.Id,
-            response.Name,
-            response.DisplayName,
-            response.Info,
-            response.ConnectedPlayer,
-            response.LastActive,
-            response.Created,
-            response.Updated
+            response.id,
+            response.name,
+            response.displayName,
+            response.info,
+            response.connectedPlayer,
+            response.lastActive,
+            response.createdAt,
+            response.updatedAt
         );
 
         return updatedAccount;
@@ -456,14 +456,14 @@ public class AccountsMethods : MethodsBase
         );
 
         return IEntitlement.Create(
-            entitlement.Id,
-            entitlement.AccountId,
-            entitlement.Type,
-            entitlement.Activated,
-            entitlement.PlatformId,
-            entitlement.Info,
-            entitlement.Created,
-            entitlement.Updated
+            entitlement.id,
+            entitlement.accountId,
+            entitlement.type,
+            entitlement.activated,
+            entitlement.platformId,
+            entitlement.info,
+            entitlement.createdAt,
+            entitlement.updatedAt
         );
     }
 
@@ -502,14 +502,14 @@ public class AccountsMethods : MethodsBase
 
         // Create an untyped entitlement.
         return IEntitlement.Create(
-            entitlement.Id,
-            entitlement.AccountId,
-            entitlement.Type,
-            entitlement.Activated,
-            entitlement.PlatformId,
-            entitlement.Info,
-            entitlement.Created,
-            entitlement.Updated
+            entitlement.id,
+            entitlement.accountId,
+            entitlement.type,
+            entitlement.activated,
+            entitlement.platformId,
+            entitlement.info,
+            entitlement.createdAt,
+            entitlement.updatedAt
         );
     }
 
@@ -548,14 +548,14 @@ public class AccountsMethods : MethodsBase
 
         // Create an untyped entitlement.
         IEntitlement untypedEntitlement = IEntitlement.Create(
-            entitlement.Id,
-            entitlement.AccountId,
-            entitlement.Type,
-            entitlement.Activated,
-            entitlement.PlatformId,
-            entitlement.Info,
-            entitlement.Created,
-            entitlement.Updated
+            entitlement.id,
+            entitlement.accountId,
+            entitlement.type,
+            entitlement.activated,
+            entitlement.platformId,
+            entitlement.info,
+            entitlement.createdAt,
+            entitlement.updatedAt
         );
         return untypedEntitlement;
     }
@@ -595,14 +595,14 @@ public class AccountsMethods : MethodsBase
 
         // Create an untyped entitlement.
         IEntitlement[] untypedEntitlements = entitlements.Select(e => IEntitlement.Create(
-            e.Id,
-            e.AccountId,
-            e.Type,
-            e.Activated,
-            e.PlatformId,
-            e.Info,
-            e.Created,
-            e.Updated
+            e.id,
+            e.accountId,
+            e.type,
+            e.activated,
+            e.platformId,
+            e.info,
+            e.createdAt,
+            e.updatedAt
         )).ToArray();
         return untypedEntitlements;
     }
@@ -639,14 +639,14 @@ public class AccountsMethods : MethodsBase
         IEntitlement[] entitlementList = entitlements
             .Select(
                 entitlement => IEntitlement.Create(
-                    entitlement.Id,
-                    entitlement.AccountId,
-                    entitlement.Type,
-                    entitlement.Activated,
-                    entitlement.PlatformId,
-                    entitlement.Info,
-                    entitlement.Created,
-                    entitlement.Updated
+                    entitlement.id,
+                    entitlement.accountId,
+                    entitlement.type,
+                    entitlement.activated,
+                    entitlement.platformId,
+                    entitlement.info,
+                    entitlement.createdAt,
+                    entitlement.updatedAt
                 )
             )
             .ToArray();

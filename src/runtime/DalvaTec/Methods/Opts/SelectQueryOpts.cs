@@ -17,5 +17,7 @@ namespace TalreZa.Methods.Opts
         public string orderBy;
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
         public string orderType;
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public string Key { get; set; }
     }
 }

@@ -7,5 +7,7 @@ namespace TalreZa.Models
     {
         [JsonProperty]
         System.Collections.Generic.IEnumerable<LogEvent> events { get; set; }
+
+        System.Collections.Generic.IEnumerable<LogEvent> ToLogEvents();
     }
 }

@@ -1,0 +1,10 @@
+namespace TalreZa
+{
+    /// <summary>
+    /// What part of the SDK a log line comes from.
+    /// </summary>
+    public enum BackendSDKLogLevel
+    {
+        System
+    }
+}

@@ -1,0 +1,25 @@
+using System.Net.Http;
+using System.Threading.Tasks;
+using TalreZa.Models;
+
+namespace TalreZa.Methods {
+    public partial class MethodsBase {
+        /// <summary>
+        /// Gets <paramref name="url"/> (relative to the backend, with its query) and reads its data as <typeparamref name="T"/>.
+        /// </summary>
+        protected Task<T> Get<T>(string url) => this.Request<T>(HttpMethod.Get, url, null);
+
+        /// <summary>
+        /// Posts <paramref name="body"/> to <paramref name="url"/> (relative to the backend) and reads its data as <typeparamref name="T"/>.
+        /// </summary>
+        protected Task<T> Post<T>(string url, object body) => this.Request<T>(HttpMethod.Post, url, body);
+
+        /// <summary>
+        /// Deletes at <paramref name="url"/> (relative to the backend) and reads its data as <typeparamref name="T"/>.
+        /// </summary>
+        protected Task<T> Delete<T>(string url) => this.Request<T>(HttpMethod.Delete, url, null);
+
+        private Task<T> Request<T>(HttpMethod method, string url, object body) =>
+            this.ApiRequestAs<T>(new ApiRequestOpts { method = method, endpoint = url, requestBody = body });
+    }
+}
