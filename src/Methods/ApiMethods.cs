@@ -16,7 +16,7 @@ namespace TalreZa.Methods
         /// </summary>
         public async Task<T> POST<T>(string name, object body)
         {
-            return await this.ApiRequestAs<T>(new ApiRequestOpts { method = HttpMethod.Post, endpoint = $"api/{name}", requestBody = body });
+            return await this.Post<T>($"api/{name}", body);
         }
     }
 }

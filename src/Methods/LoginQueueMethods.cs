@@ -15,12 +15,7 @@ namespace TalreZa.Methods
         /// </summary>
         public async Task<LoginQueueMessage> GetMessage(string keyPrefix)
         {
-            var data = await this.ApiRequestAs<LoginQueueData>(new ApiRequestOpts
-            {
-                method = HttpMethod.Get,
-                endpoint = $"queue/{Uri.EscapeDataString(keyPrefix)}",
-                baseUrl = this.sdk.loginQueueBaseUrl
-            });
+            var data = await this.Request<LoginQueueData>(HttpMethod.Get, $"queue/{Uri.EscapeDataString(keyPrefix)}", null, this.sdk.loginQueueBaseUrl);
             return data == null ? null : new LoginQueueMessage { Response = data.queueMessage };
         }
     }

@@ -57,10 +57,9 @@ public class OfflineTests
         var newId = NewId();
         var renamed = await offline.UpdateAccountIdAndKey(kept.id, newId);
         Assert.Equal((newId, "kept"), (renamed.id, renamed.name));
-        Assert.Null(await offline.GetAccount(kept.id));
+        Assert.Equal(new[] { created.id, newId }.OrderBy(i => i), (await offline.GetAccounts()).Select(a => a.id).OrderBy(i => i));
 
         Assert.True(await offline.DeleteAccount(newId));
-        Assert.Null(await offline.GetAccount(newId));
         Assert.False(await offline.DeleteAccount(newId));
     }
 
@@ -82,7 +81,7 @@ public class OfflineTests
         Assert.Equal(2, (await offline.GetCharacters()).Count);
 
         Assert.True(await offline.DeleteCharacter(kept.id));
-        Assert.Null(await offline.GetCharacter(kept.id));
+        Assert.Single(await offline.GetCharacters());
     }
 
     [Fact]

@@ -28,16 +28,12 @@ namespace TalreZa.Methods {
     public class AuthRecords : MethodsBase {
         public AuthRecords(DalvaTecBase sdk) : base(sdk) { }
 
-        public Task<MBAuth[]> GetAuthsByEmail(string email) => this.Send<MBAuth[]>(HttpMethod.Get, "auth?email=" + Uri.EscapeDataString(email), null);
+        public Task<MBAuth[]> GetAuthsByEmail(string email) => this.Request<MBAuth[]>(HttpMethod.Get, "auth?email=" + Uri.EscapeDataString(email), null, this.sdk.authBaseUrl);
 
-        public Task<MBAuth[]> CreateAuth(MBAuth auth) => this.Send<MBAuth[]>(HttpMethod.Post, "auth", auth);
+        public Task<MBAuth[]> CreateAuth(MBAuth auth) => this.Request<MBAuth[]>(HttpMethod.Post, "auth", auth, this.sdk.authBaseUrl);
 
-        public async Task<IAuthRecover[]> RecoverAuth(string email) => await this.Send<AuthRecover[]>(HttpMethod.Post, "auth/recover", new { email });
+        public async Task<IAuthRecover[]> RecoverAuth(string email) => await this.Request<AuthRecover[]>(HttpMethod.Post, "auth/recover", new { email }, this.sdk.authBaseUrl);
 
-        public async Task<IAuthStatus[]> GetAuthStatus() => await this.Send<AuthStatus[]>(HttpMethod.Get, "auth/status", null);
-
-        private Task<T> Send<T>(HttpMethod method, string endpoint, object body) {
-            return this.ApiRequestAs<T>(new ApiRequestOpts { method = method, endpoint = endpoint, requestBody = body, baseUrl = this.sdk.authBaseUrl });
-        }
+        public async Task<IAuthStatus[]> GetAuthStatus() => await this.Request<AuthStatus[]>(HttpMethod.Get, "auth/status", null, this.sdk.authBaseUrl);
     }
 }

@@ -15,7 +15,7 @@ namespace TalreZa.Methods {
             var optsQuery = opts?.ToString();
             if (!string.IsNullOrEmpty(optsQuery)) parameters.Add(optsQuery);
             var endpoint = parameters.Count == 0 ? path : path + "?" + string.Join("&", parameters);
-            return this.ApiRequestAs<T>(new ApiRequestOpts { method = method, endpoint = endpoint, requestBody = body });
+            return this.Request<T>(method, endpoint, body);
         }
     }
 }

@@ -9,11 +9,7 @@ namespace TalreZa.Methods {
         /// Calls the backend's lambda <paramref name="lambdaName"/> (which may carry a query string) and returns its responses.
         /// </summary>
         protected async Task<LambdaResponse[]> CallLambdaThroughApi(string lambdaName, string httpMethod = "GET", string body = null) {
-            return await this.ApiRequestAs<LambdaResponse[]>(new ApiRequestOpts {
-                method = new HttpMethod(httpMethod),
-                endpoint = $"lambda/{lambdaName}",
-                requestBody = body
-            });
+            return await this.Request<LambdaResponse[]>(new HttpMethod(httpMethod), $"lambda/{lambdaName}", body);
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace TalreZa.Methods {
         /// Gets the gameplay logs at <paramref name="endpoint"/>.
         /// </summary>
         protected async Task<IEnumerable<IGameplayLog>> GetLogs(string endpoint) {
-            return await this.ApiRequestAs<GameplayLog[]>(new ApiRequestOpts { method = HttpMethod.Get, endpoint = endpoint });
+            return await this.Get<GameplayLog[]>(endpoint);
         }
     }
 }

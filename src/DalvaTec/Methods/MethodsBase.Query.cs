@@ -16,7 +16,7 @@ namespace TalreZa.Methods {
         /// Posts the select query to <paramref name="endpoint"/> with the options' query, and reads its data as <typeparamref name="T"/>.
         /// </summary>
         protected Task<T> Fetch<T>(string endpoint, SelectQueryOpts selectOpts, QueryMethodOpts opts) {
-            return this.ApiRequestAs<T>(new ApiRequestOpts { method = HttpMethod.Post, endpoint = endpoint + opts?.Stringify(), requestBody = selectOpts });
+            return this.Post<T>(endpoint + opts?.Stringify(), selectOpts);
         }
     }
 }

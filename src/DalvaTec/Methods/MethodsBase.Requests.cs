@@ -19,7 +19,10 @@ namespace TalreZa.Methods {
         /// </summary>
         protected Task<T> Delete<T>(string url) => this.Request<T>(HttpMethod.Delete, url, null);
 
-        private Task<T> Request<T>(HttpMethod method, string url, object body) =>
-            this.ApiRequestAs<T>(new ApiRequestOpts { method = method, endpoint = url, requestBody = body });
+        /// <summary>
+        /// Sends <paramref name="body"/> to <paramref name="url"/> (relative to <paramref name="baseUrl"/>, the SDK's baseUrl when null) and reads its data as <typeparamref name="T"/>.
+        /// </summary>
+        protected Task<T> Request<T>(HttpMethod method, string url, object body, string baseUrl = null) =>
+            this.ApiRequestAs<T>(new ApiRequestOpts { method = method, endpoint = url, requestBody = body, baseUrl = baseUrl });
     }
 }

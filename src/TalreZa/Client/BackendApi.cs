@@ -27,7 +27,7 @@ namespace TalreZa.Client
         /// </summary>
         public async Task<T> Post<T>(string endpoint, string content)
         {
-            return await this.ApiRequestAs<T>(new ApiRequestOpts { method = HttpMethod.Post, endpoint = endpoint, requestBody = content });
+            return await this.Request<T>(HttpMethod.Post, endpoint, content);
         }
     }
 }

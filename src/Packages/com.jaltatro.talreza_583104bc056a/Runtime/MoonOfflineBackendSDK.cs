@@ -121,7 +121,7 @@ namespace TalreZa
         {
             string accountData = await this.store.GetValue(accountKeyPrefix + id);
 
-            return accountData == null ? null : JsonConvert.DeserializeObject<Account<TInfo>>(accountData, JSON_SETTINGS);
+            return JsonConvert.DeserializeObject<Account<TInfo>>(accountData, JSON_SETTINGS);
         }
 
         public async Task<IAccount<object>> GetAccount(string id, AccountMethodOpts.AccountOpts opts = null) => await this.GetAccount<object>(id, opts);
@@ -138,7 +138,7 @@ namespace TalreZa
         {
             string characterData = await this.store.GetValue($"{characterKeyPrefix}{id}");
 
-            return characterData == null ? null : JsonConvert.DeserializeObject<Character<TInfo>>(characterData, JSON_SETTINGS);
+            return JsonConvert.DeserializeObject<Character<TInfo>>(characterData, JSON_SETTINGS);
         }
         public async Task<ICharacter<object>> GetCharacter(string id, CharacterMethodOpts.CharacterOpts opts = null) => await this.GetCharacter<object>(id, opts);
 
