@@ -94,7 +94,6 @@ namespace TalreZa.Methods.Opts
     }
     public class QueryMethodOpts : QueryParameters
     {
-        public bool? includeBinaryInfo { get; set; }
     }
     public class RealmMethodOpts
     {

@@ -51,8 +51,8 @@ public static class AccountsRoutes
             return Reply.Data(found.Take(int.Parse(q["take"])));
         });
 
-        app.MapGet("/accounts/{id}/characters", (string id, string realm) =>
-            Reply.Data(store.Table("characters").Values.Where(c => Str(c, "accountId") == id && Match(c, "realmId", realm))));
+        app.MapGet("/accounts/{id}/characters", (string id, string realm, string name) =>
+            Reply.Data(store.Table("characters").Values.Where(c => Str(c, "accountId") == id && Match(c, "realmId", realm) && Match(c, "name", name))));
 
         app.MapGet("/accounts/{id}/realms", (string id, string realm, string like, string scope) =>
             Reply.Data(store.Table("realms").Values.Where(r => Str(r, "accountId") == id && Match(r, "id", realm) && Match(r, "status", scope)

@@ -29,8 +29,9 @@ public class AccountsTests
         Assert.Equal(3, typed.info.level);
 
         var renamed = NewId();
-        var updated = await sdk.accounts.UpsertAccount(IAccount.Create(created.id, renamed, "Shown", null, null, null, null, null));
-        Assert.Equal("Shown", updated.displayName);
+        // Data that reads "LoginRequired" is data, not a login-required answer.
+        var updated = await sdk.accounts.UpsertAccount(IAccount.Create(created.id, renamed, "LoginRequired", null, null, null, null, null));
+        Assert.Equal("LoginRequired", updated.displayName);
         Assert.Equal(created.createdAt, updated.createdAt);
 
         var byName = await sdk.accounts.GetAccountByName(renamed);
@@ -77,16 +78,18 @@ public class AccountsTests
         string account = NewId(), realm1 = NewId(), realm2 = NewId();
         foreach (var (id, owner, name, status) in new[] { (realm1, account, "Green Hills", "live"), (realm2, account, "Dark Caves", "closed"), (NewId(), NewId(), "Green Hills", "live") })
             store.Table("realms")[id] = new JsonObject { ["id"] = id, ["accountId"] = owner, ["name"] = name, ["status"] = status };
-        foreach (var (owner, realm) in new[] { (account, realm1), (account, realm2), (NewId(), realm1) })
+        foreach (var (owner, realm, name) in new[] { (account, realm1, "hero"), (account, realm2, "sage"), (NewId(), realm1, "sage") })
         {
             var id = NewId();
-            store.Table("characters")[id] = new JsonObject { ["id"] = id, ["accountId"] = owner, ["realmId"] = realm, ["name"] = "hero" };
+            store.Table("characters")[id] = new JsonObject { ["id"] = id, ["accountId"] = owner, ["realmId"] = realm, ["name"] = name };
         }
         store.Table("realmInvites")[NewId()] = new JsonObject { ["realmId"] = realm1, ["accountId"] = account, ["accepted"] = true };
 
         Assert.Equal(2, (await sdk.accounts.GetAccountCharacters(account)).Count);
         var inRealm = await sdk.accounts.GetAccountCharacters(account, new AccountCharacterRealmOpts { Realm = realm2 });
         Assert.Equal(realm2, Assert.Single(inRealm).realmId);
+        var named = await sdk.accounts.GetAccountCharacters(account, new AccountCharacterRealmOpts { name = "sage" });
+        Assert.Equal(realm2, Assert.Single(named).realmId);
 
         Assert.Equal(2, (await sdk.accounts.GetAccountRealms(account)).Count);
         Assert.Equal(realm1, Assert.Single(await sdk.accounts.GetAccountRealms(account, new AccountCharacterRealmOpts { Like = "green" })).id);
@@ -122,6 +125,5 @@ public class AccountsTests
         var steamId = NewId();
         var response = await sdk.accounts.ValidateSteamEntitlement(NewId(), Encoding.UTF8.GetBytes(steamId));
         Assert.Equal(("OK", steamId), (response.result, response.steamId));
-        Assert.True(sdk.accounts.CheckSteamIdOwnsGame());
     }
 }

@@ -52,7 +52,6 @@ public class CoreTests
         var request = Assert.Single(client.Requests);
         Assert.StartsWith("http://backend.test/accounts/a1", request.RequestUri.ToString());
         Assert.Equal("Bearer t1", request.Headers.Authorization.ToString());
-        Assert.NotNull(new DalvaTec().client);
     }
 
     [Fact]

@@ -20,14 +20,10 @@ namespace TalreZa.Methods.Opts
 
         public class AccountOpts : QueryParameters
         {
-            public bool? includeBinaryInfo { get; set; }
         }
 
         public class AccountCharacterRealmOpts : QueryParameters
         {
-            public string domain { get; set; }
-            public bool? includeBinaryInfo { get; set; }
-            public string name { get; set; }
             public string Realm { get; set; }
             public string Like { get; set; }
             public string Scope { get; set; }
@@ -35,7 +31,6 @@ namespace TalreZa.Methods.Opts
 
         public class DeleteAccountOpts : QueryParameters
         {
-            public bool? cascade { get; set; }
             public bool? Delete { get; set; }
         }
     }

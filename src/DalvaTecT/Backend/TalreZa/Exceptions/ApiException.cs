@@ -76,14 +76,7 @@ namespace TalreZa.Exceptions
 
         public static void HandleApiError(DateTime requestStartTime, string endpoint, string method, string requestUri, int throttleCount, int retryCount, object requestBody = null, string responseBody = null, Exception exception = null, int? safeRetriesLeft = null, int? errorRetriesLeft = null, int? statusCode = null, object userProperties = null, string accountId = null)
         {
-            ApiError[] errors = null;
-            try
-            {
-                errors = JsonConvert.DeserializeAnonymousType(responseBody ?? "", new { errors = new ApiError[0] })?.errors;
-            }
-            catch (JsonException)
-            {
-            }
+            ApiError[] errors = ReadErrors(responseBody);
             if (exception != null)
             {
                 errors = new[] { new ApiError { message = exception.Message, type = exception.GetType().Name, exception = exception, stackTrace = exception.StackTrace } };
@@ -102,6 +95,21 @@ namespace TalreZa.Exceptions
                 case 503: throw new ServiceUnavailableException(message);
                 case 504: throw new GatewayTimeoutException(requestUri);
                 default: throw new ApiException(errors, endpoint, method, requestUri, requestBody, responseBody);
+            }
+        }
+
+        /// <summary>
+        /// The errors that a response body lists, or null when it lists none or can't be read.
+        /// </summary>
+        internal static ApiError[] ReadErrors(string responseBody)
+        {
+            try
+            {
+                return JsonConvert.DeserializeAnonymousType(responseBody ?? "", new { errors = new ApiError[0] })?.errors;
+            }
+            catch (JsonException)
+            {
+                return null;
             }
         }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Net.Http;
 using TalreZa.Exceptions;
 using TalreZa.Models;
@@ -57,7 +58,7 @@ namespace TalreZa
         /// </summary>
         public static bool IsLoginRequired(string body, string endpoint)
         {
-            return !ApiException.IsAuthEndpoint(endpoint) && body != null && body.Contains("\"LoginRequired\"");
+            return !ApiException.IsAuthEndpoint(endpoint) && ApiException.ReadErrors(body)?.Any(e => e.type == "LoginRequired") == true;
         }
     }
 }
