@@ -3,7 +3,7 @@ using System.Text.Json.Nodes;
 namespace Backend;
 
 /// <summary>
-/// The offline SDK's sync: it posts the keys and revisions it holds, and hears back which differ from the backend's records.
+/// The offline SDK's sync: it posts the keys and revisions it holds, and hears back which keys the backend holds, with the backend's revision.
 /// </summary>
 public static class OfflineSyncRoutes
 {
@@ -30,7 +30,7 @@ public static class OfflineSyncRoutes
                     ["SlotNumber"] = sent["SlotNumber"]?.DeepClone(),
                     ["Rev"] = rev,
                     ["LocalRev"] = localRev,
-                    ["IsConflicts"] = rev != localRev,
+                    ["IsConflicts"] = held,
                 });
             }
             return Results.Json(new JsonObject { ["SyncItems"] = items });

@@ -122,9 +122,10 @@ public class OfflineTests
     }
 
     [Fact]
-    public async Task SyncRefreshesNewerRecordsAndReportsConflicts()
+    public async Task SyncRefreshesHeldRecordsAndReportsConflicts()
     {
         var sdk = backend.NewSdk();
+        sdk.baseUrl = backend.Url.TrimEnd('/');
         var offline = sdk.GetOfflineBackend();
         var report = new SyncReport();
         Assert.False(await offline.SyncToBackend(report));
@@ -132,41 +133,46 @@ public class OfflineTests
 
         var accounts = backend.StandIn.Store.Table("accounts");
         JsonObject Held(string id, string name, int revision) => accounts[id] = new JsonObject { ["id"] = id, ["name"] = name, ["revision"] = revision, ["updatedAt"] = "now" };
-        string same = NewId(), newer = NewId(), changed = NewId();
-        Held(same, "same", 4);
-        await offline.StoreAccountForRainyDay(new Account { id = same, name = "same", revision = 4, updatedAt = "then" });
+        string same = NewId(), edited = NewId();
+        Held(same, "from backend", 4);
+        await offline.StoreAccountForRainyDay(new Account { id = same, name = "stale", revision = 4, updatedAt = "then" });
         await offline.CreateAccount(new Account { name = "local only" });
 
+        // A held record at the same revision is refreshed from the backend, its revision kept.
         Assert.True(await offline.SyncToBackend(report));
         Assert.True(report.Completed);
         Assert.Null(report.Failure);
         Assert.Null(report.Conflicts);
+        var refreshed = await offline.GetAccount(same);
+        Assert.Equal(("from backend", 4), (refreshed.name, refreshed.revision));
 
-        // The backend holds a newer revision of one record; the game changed another offline.
-        Held(newer, "from backend", 5);
-        await offline.StoreAccountForRainyDay(new Account { id = newer, name = "stale", revision = 2, updatedAt = "then" });
-        Held(changed, "backend side", 2);
-        var local = await offline.StoreAccountForRainyDay(new Account { id = changed, name = "local side", revision = 2, updatedAt = "then" });
+        // The game edited a record offline while the backend's copy moved on.
+        Held(edited, "backend side", 5);
+        var local = await offline.StoreAccountForRainyDay(new Account { id = edited, name = "local side", revision = 3, updatedAt = "then" });
         await offline.UpsertAccount(local);
 
-        var realm = await offline.CreateRealm(new Realm<object> { name = "realm" });
+        // Backups of a realm whose id is a prefix of another's are its own.
+        var realm = await offline.CreateRealm(new Realm<object> { name = "isle" });
+        var north = await offline.StoreRealmForRainyDay(new Realm<object> { id = realm.id + "-north", name = "isle north" });
         await offline.SnapshotRealmBackup(realm.id, 1);
+        await offline.SnapshotRealmBackup(north.id, 1);
+        Assert.Equal("isle", Assert.Single(await offline.ListRealmBackups(realm.id)).name);
         backend.StandIn.Store.Table("backups")[$"{realm.id}_1"] = new JsonObject { ["id"] = realm.id, ["slot"] = 1, ["revision"] = 9 };
 
         Assert.True(await offline.SyncToBackend(report));
-        var refreshed = await offline.GetAccount(newer);
-        Assert.Equal("from backend", refreshed.name);
-
         Assert.Equal(2, report.Conflicts.Count);
         var conflict = Assert.Single(report.Conflicts, c => c.ObjectType == ObjectType.Account);
-        Assert.Equal((changed, 3), (conflict.ObjectId, conflict.RevisionA));
+        Assert.Equal((edited, 4), (conflict.ObjectId, conflict.RevisionA));
+        Assert.Equal("local side", (await offline.GetAccount(edited)).name);
         var backupConflict = Assert.Single(report.Conflicts, c => c.ObjectType == ObjectType.RealmBackup);
         Assert.Equal((realm.id, 1, 9), (backupConflict.ObjectId, backupConflict.RevisionA, backupConflict.RevisionB));
 
-        // The game keeps the backend's side.
+        // The game keeps the local side of the backup and the backend's side of the account.
+        await offline.UpsertAfterResolution(backupConflict);
+        Assert.Equal("isle", Assert.Single(await offline.ListRealmBackups(realm.id, 1)).name);
         conflict.ConflictTypeB = "remote";
-        conflict.BodyB = await sdk.GetAccount(changed);
+        conflict.BodyB = await sdk.GetAccount(edited);
         await offline.UpsertAfterResolution(conflict);
-        Assert.Equal("backend side", (await offline.GetAccount(changed)).name);
+        Assert.Equal("backend side", (await offline.GetAccount(edited)).name);
     }
 }

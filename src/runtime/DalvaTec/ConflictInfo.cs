@@ -9,6 +9,7 @@ namespace TalreZa
         public ObjectType? ObjectType { get; set; }
         public int RevisionA { get; set; }
         public int? RevisionB { get; set; }
+        public int? SlotNumber { get; set; }
         public string ConflictTypeA { get; set; }
         public string ConflictTypeB { get; set; }
         public string BodyAHash { get; set; }

@@ -375,7 +375,7 @@ namespace TalreZa
         /// </summary>
         public async Task<IList<IRealmBackup<TInfo>>> ListRealmBackups<TInfo>(string id, int? slotNumber = null, RealmMethodOpts.RealmOpts opts = null)
         {
-            List<IRealmBackup<TInfo>> backups = await this.store.FindValues<IRealmBackup<TInfo>>(realmBackupKeyPrefix + id, (v) => JsonConvert.DeserializeObject<RealmBackup<TInfo>>(v, JSON_SETTINGS));
+            List<IRealmBackup<TInfo>> backups = await this.store.FindValues<IRealmBackup<TInfo>>($"{realmBackupKeyPrefix}{id}_", (v) => JsonConvert.DeserializeObject<RealmBackup<TInfo>>(v, JSON_SETTINGS));
 
 
             //We want all the realm backups, but we just want the one for the given slot if there is one :)
@@ -481,7 +481,7 @@ namespace TalreZa
             }
 
             string accountListJson = JsonConvert.SerializeObject(syncList.SyncItems);
-            using var httpRequest = new HttpRequestMessage(HttpMethod.Post, $"{this.RootSDK.baseUrl}{(int)ApiVersion.V2}/game/sync/keys");
+            using var httpRequest = new HttpRequestMessage(HttpMethod.Post, $"{this.RootSDK.baseUrl.TrimEnd('/')}/{(int)ApiVersion.V2}/game/sync/keys");
             var content = new StringContent(accountListJson, System.Text.Encoding.UTF8, "application/json");
             httpRequest.Content = content;
 
@@ -651,7 +651,7 @@ namespace TalreZa
 
                 IAccount<object> retrievedAccount = await this.RootSDK.GetAccount(syncResult.ObjectId);
 
-                if (!exists || syncResult.Rev > syncResult.LocalRev)
+                if (!exists || syncResult.Rev == syncResult.LocalRev)
                 {
                     await this.StoreAccountForRainyDay<object>(retrievedAccount);
                     continue;
@@ -675,7 +675,7 @@ namespace TalreZa
 
                 ICharacter<object> retrievedCharacter = await this.RootSDK.GetCharacter(syncResult.ObjectId);
 
-                if (!exists || syncResult.Rev > syncResult.LocalRev)
+                if (!exists || syncResult.Rev == syncResult.LocalRev)
                 {
                     await this.StoreCharacterForRainyDay<object>(retrievedCharacter);
                     continue;
@@ -698,7 +698,7 @@ namespace TalreZa
 
                 IRealm<object> retrievedRealm = await this.RootSDK.GetRealm(syncResult.ObjectId);
 
-                if (!exists || syncResult.Rev > syncResult.LocalRev)
+                if (!exists || syncResult.Rev == syncResult.LocalRev)
                 {
                     await this.StoreRealmForRainyDay<object>(retrievedRealm);
                     continue;
@@ -723,6 +723,7 @@ namespace TalreZa
                 IRealmBackup<object> remote = backups?.FirstOrDefault((r) => r.slot == syncResult.SlotNumber);
 
                 this.AddConflict(conflicts, ObjectType.RealmBackup, syncResult.ObjectId, syncResult.LocalRev, local, true, remote, syncResult.Rev);
+                conflicts.Last().SlotNumber = syncResult.SlotNumber;
             }
         }
 
@@ -746,7 +747,7 @@ namespace TalreZa
                 }
                 else if (conflict.ObjectType == ObjectType.RealmBackup)
                 {
-                    type = $"{realmBackupKeyPrefix}{conflict.ObjectId}";
+                    type = $"{realmBackupKeyPrefix}{conflict.ObjectId}_{conflict.SlotNumber}";
                 }
             }
 

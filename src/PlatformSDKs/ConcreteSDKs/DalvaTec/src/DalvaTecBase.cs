@@ -667,7 +667,7 @@ namespace TalreZa
         /// </summary>
         public ITalreZaHttpClient GetHttpClient() => client;
 
-        public async Task<IAccount<object>> GetAccount(string id) => await accounts.GetAccount(id);
+        public async Task<IAccount<object>> GetAccount(string id) => await accounts.GetAccount<object>(id);
 
         public async Task<ICharacter<object>> GetCharacter(string id) => await characters.GetCharacter(id);
 
