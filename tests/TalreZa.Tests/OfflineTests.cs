@@ -170,9 +170,30 @@ public class OfflineTests
         // The game keeps the local side of the backup and the backend's side of the account.
         await offline.UpsertAfterResolution(backupConflict);
         Assert.Equal("isle", Assert.Single(await offline.ListRealmBackups(realm.id, 1)).name);
-        conflict.ConflictTypeB = "remote";
-        conflict.BodyB = await sdk.GetAccount(edited);
         await offline.UpsertAfterResolution(conflict);
         Assert.Equal("backend side", (await offline.GetAccount(edited)).name);
+    }
+
+    [Fact]
+    public async Task SyncThatFailsReturnsFalseAndReportsTheFailure()
+    {
+        var client = new FakeClient { Status = System.Net.HttpStatusCode.ServiceUnavailable, Body = "{\"errors\":[{\"message\":\"down\"}]}" };
+        var unreachable = backend.NewSdk();
+        unreachable.baseUrl = "http://127.0.0.1:9/";
+        async Task Fails(DalvaTec sdk)
+        {
+            var offline = sdk.GetOfflineBackend();
+            await offline.CreateAccount(new Account { name = "ann" });
+            var report = new SyncReport();
+            Assert.False(await offline.SyncToBackend(report));
+            Assert.Equal(-1, report.Failure);
+        }
+
+        // An error status, an answer that isn't JSON, and no backend at all.
+        await Fails(new DalvaTec(client, new OfflineKeyValueStore()) { baseUrl = "http://backend.test/" });
+        client.Status = System.Net.HttpStatusCode.OK;
+        client.Body = "<html></html>";
+        await Fails(new DalvaTec(client, new OfflineKeyValueStore()) { baseUrl = "http://backend.test/" });
+        await Fails(unreachable);
     }
 }

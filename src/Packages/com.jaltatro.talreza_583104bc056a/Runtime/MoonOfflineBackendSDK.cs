@@ -485,9 +485,17 @@ namespace TalreZa
             var content = new StringContent(accountListJson, System.Text.Encoding.UTF8, "application/json");
             httpRequest.Content = content;
 
-            HttpResponseMessage response = await this.RootSDK.GetHttpClient().SendAsync(httpRequest, new System.Threading.CancellationTokenSource());
-            string responseString = response.Content.ReadAsStringAsync().Result;
-            SyncList resultList = JsonConvert.DeserializeObject<SyncList>(responseString);
+            SyncList resultList = null;
+            try
+            {
+                HttpResponseMessage response = await this.RootSDK.GetHttpClient().SendAsync(httpRequest, new System.Threading.CancellationTokenSource());
+                string responseString = response.Content.ReadAsStringAsync().Result;
+                resultList = response.IsSuccessStatusCode ? JsonConvert.DeserializeObject<SyncList>(responseString) : null;
+            }
+            catch (Exception e) when (e is HttpRequestException || e is JsonException)
+            {
+                // A failed request or an unreadable answer is a failed sync: resultList stays null.
+            }
             System.Diagnostics.Debug.WriteLine("resultList : " + resultList);
             List<ConflictInfo<object>> conflicts = new List<ConflictInfo<object>>();
 
@@ -632,6 +640,8 @@ namespace TalreZa
             conflictInfo.RevisionA = revisionA;
             conflictInfo.RevisionB = revisionB;
             conflictInfo.ConflictTypeA = conflict ? "local" : "remote";
+            conflictInfo.ConflictTypeB = !conflict ? "remote" : "";
+            conflictInfo.BodyB = remote;
             conflictInfo.BodyAHash = conflict ? MoonOfflineBackendSDK.Sha256Hash(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(local))) : "";
             conflictInfo.BodyBHash = !conflict ? MoonOfflineBackendSDK.Sha256Hash(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(remote))) : "";
 
