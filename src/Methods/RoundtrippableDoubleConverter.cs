@@ -7,7 +7,7 @@ public class RoundtrippableDoubleConverter : JsonConverter<double>
 {
     public override void WriteJson(JsonWriter writer, double value, JsonSerializer serializer)
     {
-        writer.WriteValue(value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
+        writer.WriteRawValue(value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
     }
 
     public override double ReadJson(JsonReader reader, Type objectType, double existingValue,

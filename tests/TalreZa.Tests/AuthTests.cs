@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Json.Nodes;
 using TalreZa.Contracts;
 using TalreZa.Exceptions;
 using TalreZa.Responses;
@@ -25,7 +26,11 @@ public class AuthTests
         var auth = (MBAuth)await sdk.auth.SignUp(email, "password1");
         var stored = backend.StandIn.Store.Table("auths")[auth.id];
         Assert.Equal(email, stored["email"].ToString());
-        Assert.Equal(Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes("password1"))).ToLowerInvariant(), stored["password"].ToString());
+        var password = stored["password"].ToString().Split('$');
+        Assert.Equal(("pbkdf2", "600000"), (password[0], password[1]));
+        Assert.Equal(Convert.ToBase64String(Rfc2898DeriveBytes.Pbkdf2("password1", Convert.FromBase64String(password[2]), 600000, HashAlgorithmName.SHA256, 32)), password[3]);
+        var again = (MBAuth)await sdk.auth.SignUp(NewEmail(), "password1");
+        Assert.NotEqual(stored["password"].ToString(), backend.StandIn.Store.Table("auths")[again.id]["password"].ToString());
         Assert.InRange(DateTime.FromFileTimeUtc(auth.tokenValidUntil), DateTime.UtcNow.AddDays(59.9), DateTime.UtcNow.AddDays(60));
     }
 
@@ -39,6 +44,11 @@ public class AuthTests
         var auth = (MBAuth)await sdk.auth.Login(email, "password1");
         Assert.Equal(created.id, auth.id);
         Assert.Equal(email, auth.email);
+
+        // A record stored before passwords were salted still logs in.
+        var older = NewEmail();
+        backend.StandIn.Store.Table("auths")[older] = new JsonObject { ["id"] = older, ["email"] = older, ["password"] = Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes("password1"))).ToLowerInvariant() };
+        Assert.Equal(older, ((MBAuth)await sdk.auth.Login(older, "password1")).id);
     }
 
     [Fact]

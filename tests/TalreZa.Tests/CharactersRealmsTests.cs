@@ -89,7 +89,7 @@ public class CharactersRealmsTests
         var disabled = await sdk.characters.DisableCharacter(created.id);
         Assert.Equal(created.id, disabled.id);
 
-        var opts = new CharacterMethodOpts.CharacterAdminOnlyOpts { disabled = true, exclude_disabled = true };
+        var opts = new CharacterMethodOpts.CharacterAdminOnlyOpts { exclude_disabled = true };
         Assert.DoesNotContain(await sdk.characters.GetCharacters_AdminOnly(opts), c => c.id == created.id);
     }
 

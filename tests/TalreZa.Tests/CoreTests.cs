@@ -130,12 +130,15 @@ public class CoreTests
         var client = new FakeClient();
         var sdk = SdkWith(client);
         sdk.SetAuthHeader("player-1");
+        sdk.SetBuildId("b7");
 
         var clone = sdk.CloneForNewToken("player-2");
         await clone.accounts.GetAccount<object>("a1");
+        await clone.CheckLoginQueueMessage();
 
         Assert.Same(sdk.store, clone.store);
-        Assert.Equal("player-2", client.Requests.Single().Headers.Authorization.ToString());
+        Assert.Equal("player-2", client.Requests[0].Headers.Authorization.ToString());
+        Assert.EndsWith("/queue/b7", client.Requests[1].RequestUri.AbsolutePath);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.Net.Http;
+using System.Security.Cryptography;
 using Newtonsoft.Json.Linq;
 using TalreZa.Exceptions;
 using TalreZa.Methods;
@@ -48,12 +49,16 @@ public class MethodsBaseTests
         File.WriteAllText(file, body);
         sdk.IsEditor = true;
         sdk.EditorSettings.AssetMap.Add(new AssetMapEntry { Path = file, MimeType = "application/x-spawnpoint" });
+        var image = new AssetMapEntry { Path = Path.GetTempFileName(), MimeType = "image/png" };
+        File.WriteAllBytes(image.Path, new byte[] { 0x89, 0x50, 0xff, 0x00 });
+        sdk.EditorSettings.AssetMap.Add(image);
 
         await sdk.accounts.UploadToS3(body, "post");
         await sdk.accounts.UploadToS3(body, "post");
 
         var asset = backend.StandIn.Store.Table("assets")[MethodsBase.ComputeSha256Hash(body)];
         Assert.Equal("application/x-spawnpoint", asset["mimeType"].GetValue<string>());
+        Assert.Equal(Convert.ToHexString(SHA256.HashData(File.ReadAllBytes(image.Path))).ToLowerInvariant(), image.Sha256);
 
         sdk.IsEditor = false;
         backend.StandIn.Store.Table("s3").Clear();

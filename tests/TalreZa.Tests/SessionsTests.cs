@@ -119,6 +119,8 @@ public class SessionsTests
         Assert.Equal(onServerRealm.id, (await sdk.sessions.GetSession(serverRealm)).id);
         Assert.Equal(onGame.id, (await sdk.sessions.GetSession(realm, new SessionOpts { ServerId = sdk.GameId, RawSession = true })).id);
         Assert.Equal(new[] { onApp.id, onServerRealm.id }, recorder.Hydrated);
+        var noRealmRecord = await sdk.sessions.CreateSession(NewSession(NewId(), sdk.GameId));
+        Assert.Equal(noRealmRecord.id, (await sdk.sessions.GetSession(noRealmRecord.realmId)).id);
         Assert.Null(await sdk.sessions.GetSession(NewId(), new SessionOpts { IncludeAllServers = true }));
     }
 

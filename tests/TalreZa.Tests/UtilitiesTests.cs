@@ -124,6 +124,7 @@ public class UtilitiesTests
     {
         var value = 0.1 + 0.2;
         var json = JsonConvert.SerializeObject(new[] { value }, new RoundtrippableDoubleConverter());
+        Assert.Equal("[0.30000000000000004]", json);
         Assert.Equal(value, JsonConvert.DeserializeObject<double[]>(json)[0]);
         var ordered = JsonConvert.SerializeObject(new { b = 1, c = 2, a = 3 }, new JsonSerializerSettings { ContractResolver = new OrderedContractResolver() });
         Assert.Equal(new[] { "a", "b", "c" }, JObject.Parse(ordered).Properties().Select(p => p.Name));

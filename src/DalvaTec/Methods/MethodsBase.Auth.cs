@@ -1,5 +1,6 @@
 using System;
 using System.Net.Http;
+using System.Security.Cryptography;
 using System.Threading.Tasks;
 using TalreZa.Contracts;
 using TalreZa.Models;
@@ -20,6 +21,25 @@ namespace TalreZa.Methods {
         /// The SHA-256 digest of <paramref name="value"/> as lowercase hex.
         /// </summary>
         protected static string SHA256(string value) => ComputeSha256Hash(value);
+
+        /// <summary>
+        /// The stored form of a password: "pbkdf2${iterations}${salt}${hash}", a salted PBKDF2-SHA-256 hash, salt and hash in base64.
+        /// </summary>
+        protected static string HashPassword(string password, string salt = null, int iterations = 600_000) {
+            salt ??= Convert.ToBase64String(RandomNumberGenerator.GetBytes(16));
+            var hash = Rfc2898DeriveBytes.Pbkdf2(password, Convert.FromBase64String(salt), iterations, HashAlgorithmName.SHA256, 32);
+            return $"pbkdf2${iterations}${salt}${Convert.ToBase64String(hash)}";
+        }
+
+        /// <summary>
+        /// Whether <paramref name="password"/> is the one <paramref name="stored"/> was made from: by <see cref="HashPassword"/>, or by the older unsalted <see cref="SHA256(string)"/>.
+        /// </summary>
+        protected static bool VerifyPassword(string password, string stored) {
+            var parts = stored?.Split('$');
+            return parts?.Length == 4 && parts[0] == "pbkdf2"
+                ? HashPassword(password, parts[2], int.Parse(parts[1])) == stored
+                : SHA256(password) == stored;
+        }
     }
 
     /// <summary>

@@ -507,8 +507,10 @@ namespace TalreZa.Methods {
             }
         }
 
-        public static string ComputeSha256Hash(string value) {
-            var hash = System.Security.Cryptography.SHA256.HashData(Encoding.UTF8.GetBytes(value));
+        public static string ComputeSha256Hash(string value) => ComputeSha256Hash(Encoding.UTF8.GetBytes(value));
+
+        public static string ComputeSha256Hash(byte[] value) {
+            var hash = System.Security.Cryptography.SHA256.HashData(value);
             return Convert.ToHexString(hash).ToLowerInvariant();
         }
 

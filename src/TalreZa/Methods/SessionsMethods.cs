@@ -149,7 +149,7 @@ namespace TalreZa.Methods
             {
                 foreach (var plugin in plugins)
                 {
-                    if (opts.ApplyChildPlugins != true && sessionData.realmId != realm.id)
+                    if (opts.ApplyChildPlugins != true && sessionData.realmId != realm?.id)
                     {
                         continue;
                     }

@@ -59,7 +59,7 @@ namespace TalreZa
             {
                 if (entry.Path != null && File.Exists(entry.Path))
                 {
-                    entry.Sha256 = MethodsBase.ComputeSha256Hash(File.ReadAllText(entry.Path));
+                    entry.Sha256 = MethodsBase.ComputeSha256Hash(File.ReadAllBytes(entry.Path));
                 }
             }
         }

@@ -22,7 +22,7 @@ namespace TalreZa.Methods {
         /// </remarks>
         public async Task<IList<ICharacter<TInfo>>> GetCharacters_AdminOnly<TInfo>([Optional] CharacterMethodOpts.CharacterAdminOnlyOpts opts) where TInfo : class {
             var opt = opts ?? CharacterMethodOpts.CharacterAdminOnlyOpts.Default;
-            var exclude = opt.disabled ? ("exclude_disabled=" + opt.exclude_disabled) : null;
+            var exclude = opt.exclude_disabled ? ("exclude_disabled=" + opt.exclude_disabled) : null;
             var detailed = opt.detailed ? ("detailed=" + opt.detailed) : null;
 
             return await Get<Character<TInfo>[]>($"app/characters?{opt.atTime.ToLocal()}&{exclude}&{detailed}");

@@ -36,7 +36,7 @@ namespace TalreZa.Methods
                 MBAuth auth = new MBAuth
                 {
                     email = email,
-                    password = SHA256(password),
+                    password = HashPassword(password),
                     role = new List<MBValue<IRole>>(),
                     tokenValidUntil = expireAt.ToFileTimeUtc(),
                     lockedUntil = 0,
@@ -78,7 +78,7 @@ namespace TalreZa.Methods
 
                 var user = usersWithSameEmail[0];
 
-                if (user.password != SHA256(password))
+                if (!VerifyPassword(password, user.password))
                     ExceptionHandler.Throw(this.GetType().Name, Responses.AuthRequestStatus.NotRightPassword);
 
                 return user;

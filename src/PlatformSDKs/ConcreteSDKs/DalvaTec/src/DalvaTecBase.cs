@@ -707,6 +707,7 @@ namespace TalreZa
             else
             {
                 clone.client = this.client;
+                clone.SetBuildId(this.BuildId);
             }
             
             clone.defaultExpiresIn = this.defaultExpiresIn;
