@@ -1,5 +1,5 @@
-// Stand-in for Il2CppDummyDll, the attribute assembly that Il2CppDumper emits beside decompiled
-// Unity models. The attributes only carry the dump's metadata; nothing reads them.
+// Stand-in for Il2CppDummyDll, the attribute assembly that Il2CppDumper emits for Unity models.
+// The attributes only carry metadata; nothing reads them.
 using System;
 
 namespace Il2CppDummyDll

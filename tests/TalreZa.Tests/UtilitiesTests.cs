@@ -18,39 +18,39 @@ public class UtilitiesTests
     [Fact]
     public async Task TestTokenCarriesItsClaimsAndValidates()
     {
-        var token = LorraLor.GenerateTestToken(Secret, "acc-1", DateTime.UtcNow.AddHours(1), "queue", 7);
-        Assert.True(await LorraLor.ValidateTestToken(Secret, token));
-        Assert.Equal("acc-1", LorraLor.GetClaim(token, "accountId"));
-        Assert.Equal("7", LorraLor.GetTicketNumberFromToken(token));
-        Assert.False(LorraLor.IsTokenExpiredOrAboutToExpire(token, 30));
-        Assert.True(LorraLor.IsTokenExpiredOrAboutToExpire(token, 90));
+        var token = JwtHelper.GenerateTestToken(Secret, "acc-1", DateTime.UtcNow.AddHours(1), "queue", 7);
+        Assert.True(await JwtHelper.ValidateTestToken(Secret, token));
+        Assert.Equal("acc-1", JwtHelper.GetClaim(token, "accountId"));
+        Assert.Equal("7", JwtHelper.GetTicketNumberFromToken(token));
+        Assert.False(JwtHelper.IsTokenExpiredOrAboutToExpire(token, 30));
+        Assert.True(JwtHelper.IsTokenExpiredOrAboutToExpire(token, 90));
     }
 
     [Fact]
     public async Task ExpiredOrWronglySignedTokensFail()
     {
-        var expired = LorraLor.GenerateTestToken(Secret, "acc-1", DateTime.UtcNow.AddHours(-1), "queue");
-        Assert.False(await LorraLor.ValidateTestToken(Secret, expired));
-        Assert.True(LorraLor.IsTokenExpiredOrAboutToExpire(expired));
-        Assert.Null(LorraLor.GetTicketNumberFromToken(expired));
-        var token = LorraLor.GenerateTestToken(Secret, "acc-1", DateTime.UtcNow.AddHours(1), "queue");
-        Assert.False(await LorraLor.ValidateTestToken(Secret.ToUpperInvariant(), token));
+        var expired = JwtHelper.GenerateTestToken(Secret, "acc-1", DateTime.UtcNow.AddHours(-1), "queue");
+        Assert.False(await JwtHelper.ValidateTestToken(Secret, expired));
+        Assert.True(JwtHelper.IsTokenExpiredOrAboutToExpire(expired));
+        Assert.Null(JwtHelper.GetTicketNumberFromToken(expired));
+        var token = JwtHelper.GenerateTestToken(Secret, "acc-1", DateTime.UtcNow.AddHours(1), "queue");
+        Assert.False(await JwtHelper.ValidateTestToken(Secret.ToUpperInvariant(), token));
     }
 
     [Fact]
     public void LoginTokenCarriesTheId()
     {
-        var token = LorraLor.GenerateLoginToken("acc-2");
-        Assert.Equal("acc-2", LorraLor.GetClaim(token, "accountId"));
-        Assert.Equal("login", LorraLor.GetClaim(token, "type"));
+        var token = JwtHelper.GenerateLoginToken("acc-2");
+        Assert.Equal("acc-2", JwtHelper.GetClaim(token, "accountId"));
+        Assert.Equal("login", JwtHelper.GetClaim(token, "type"));
     }
 
     [Fact]
     public void ScientificNumbersBecomeDecimals()
     {
-        Assert.Equal("0.000015", PelroRa.ScientificToDecimalString("1.5E-05"));
-        Assert.Equal("-2500", PelroRa.ScientificToDecimalString("-2.5e3"));
-        Assert.Equal("123.45", PelroRa.ScientificToDecimalString("123.45"));
+        Assert.Equal("0.000015", NumberFormatter.ScientificToDecimalString("1.5E-05"));
+        Assert.Equal("-2500", NumberFormatter.ScientificToDecimalString("-2.5e3"));
+        Assert.Equal("123.45", NumberFormatter.ScientificToDecimalString("123.45"));
     }
 
     [Fact]

@@ -2,7 +2,7 @@ using System.Globalization;
 
 namespace TalreZa.Formatter
 {
-    public class PelroRa
+    public class NumberFormatter
     {
         public static string ScientificToDecimalString(string scientificNotationString)
         {

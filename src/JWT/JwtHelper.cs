@@ -10,7 +10,7 @@ using Microsoft.IdentityModel.Tokens;
 
 namespace TalreZa.JWT;
 
-public static class LorraLor
+public static class JwtHelper
 {
     public const string ALGORITHM = "HS256";
 
