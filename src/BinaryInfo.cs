@@ -10,7 +10,7 @@ namespace TalreZa
         Uncompressed = 4
     }
 
-    public enum IInfoType
+    public enum InfoType
     {
         NetworkRequestSetting,
         Metadata

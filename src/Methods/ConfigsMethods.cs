@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 
@@ -20,7 +21,7 @@ namespace TalreZa.Methods
 
     public async Task<IConfig<TInfo>> DeleteConfig<TInfo>(string id) where TInfo : class
     {
-      var resp = await this.moonClient.SendHttpMethod("/api/configs/delete", HttpMoon.Post, new
+      var resp = await this.moonClient.SendHttpMethod("/api/configs/delete", HttpMethod.Post, new
       {
         ids = new []{ id },
       });
@@ -42,7 +43,7 @@ namespace TalreZa.Methods
 
     public async Task<IList<IConfig<TInfo>>> GetConfigs_AdminOnly<TInfo>([Optional] ConfigOpts opts) where TInfo : class
     {
-      var resp = await this.moonClient.SendHttpMethod("/api/configs/getAll", HttpMoon.Post, new
+      var resp = await this.moonClient.SendHttpMethod("/api/configs/getAll", HttpMethod.Post, new
       {
         options = opts,
       });
@@ -64,7 +65,7 @@ namespace TalreZa.Methods
 
     public async Task<IConfig<TInfo>> GetConfig<TInfo>(string id, [Optional] ConfigOpts opts) where TInfo : class
     {
-      var resp = await this.moonClient.SendHttpMethod("/api/configs/getOne", HttpMoon.Post, new
+      var resp = await this.moonClient.SendHttpMethod("/api/configs/getOne", HttpMethod.Post, new
       {
         id = id,
         options = opts,
@@ -94,7 +95,7 @@ namespace TalreZa.Methods
         config.sig = Convert.ToBase64String(stream.ToArray());
       }
       
-      var resp = await this.moonClient.SendHttpMethod("/api/configs/upsert", HttpMoon.Post, JsonToDict.ConvertToDictionary(new 
+      var resp = await this.moonClient.SendHttpMethod("/api/configs/upsert", HttpMethod.Post, JsonToDict.ConvertToDictionary(new 
       {
         configs = new []{ config },
         options = opts,
@@ -137,7 +138,7 @@ namespace TalreZa.Methods
     /// </summary>
     public async Task<ConfigFlagsResponse> GetFlags(string configId)
     {
-      var resp = await this.moonClient.SendHttpMethod("/api/configs/getOne", HttpMoon.Post, new
+      var resp = await this.moonClient.SendHttpMethod("/api/configs/getOne", HttpMethod.Post, new
       {
         id = configId,
       });

@@ -1,3 +1,4 @@
+using System.Net.Http;
 using System.Threading.Tasks;
 
 using TalreZa.Models;
@@ -15,7 +16,7 @@ namespace TalreZa.Methods
 
     public async Task<GatekeeperEndpointsFromId> GetEndpoints(IGatekeeperOpts opts)
     {
-      var resp = await this.moonClient.SendHttpMethod("/api/gatekeeper/getEndpoints", HttpMoon.Post, new
+      var resp = await this.moonClient.SendHttpMethod("/api/gatekeeper/getEndpoints", HttpMethod.Post, new
       {
         environmentId = this.moonClient.environmentId,
         options = opts,
@@ -27,13 +28,11 @@ namespace TalreZa.Methods
     
     public async Task<GatekeeperEndpointsFromId> GetEndpoints(string environmentId)
     {
-      var resp = await this.moonClient.SendHttpMethod("/api/gatekeeper/getEndpoints", HttpMoon.Post, new
+      var resp = await this.moonClient.SendHttpMethod("/api/gatekeeper/getEndpoints", HttpMethod.Post, new
       {
         environmentId = environmentId,
       });
-      var result = await resp.GetResponse<GatekeeperEndpointsFromId>();
-
-      return result;
+      return await resp.GetResponse<GatekeeperEndpointsFromId>();
     }
   }
 }

@@ -39,9 +39,9 @@ namespace TalreZa.Methods {
                 this.methods = methods;
             }
 
-            public async Task<MoonResponse> SendHttpMethod(string path, HttpMoon method, object body) {
+            public async Task<MoonResponse> SendHttpMethod(string path, HttpMethod method, object body) {
                 var opts = new ApiRequestOpts {
-                    method = new HttpMethod(method.ToString().ToUpperInvariant()),
+                    method = method,
                     endpoint = path,
                     requestBody = body,
                     baseUrl = this.methods.moonBaseUrl

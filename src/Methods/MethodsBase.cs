@@ -325,8 +325,8 @@ namespace TalreZa.Methods {
 
         protected IModelBase<TInfo> Migrate<TInfo>(IModelBase<TInfo> datum) where TInfo : class {
             IModelBase<TInfo> MigrateStep(IModelBase<TInfo> datum) {
-                if (!this.migrationChain.TryGetValue(datum.info.GetType().Name, out var currentInfoModel)) return datum;
-                var nextModel = datum.UpgradeModel(sdk, currentInfoModel.inVersion, this.migrations, currentInfoModel);
+                if (!this.migrationChain.TryGetValue(datum.info.GetType().Name, out var link)) return datum;
+                var nextModel = datum.UpgradeModel(sdk, link.inVersion, this.migrations, link);
                 if (nextModel == null) return default;
                 if (datum.info.GetType().Name == nextModel.info.GetType().Name) return datum;
                 return MigrateStep(nextModel);
@@ -416,8 +416,8 @@ namespace TalreZa.Methods {
             if (sdk.IsEditor) {
                 sdk.EditorSettings.RegenerateAssetMap();
                 var sha256 = ComputeSha256Hash(body);
-                var nodeMimeType = sdk.EditorSettings.AssetMap.FirstOrDefault(x => x.Sha256 == sha256)?.MimeType ?? "application/json";
-                sdk.HttpClient.AdditionalHeaders.Add("Asset-Upload-Mime-Type", nodeMimeType);
+                var mimeType = sdk.EditorSettings.AssetMap.FirstOrDefault(x => x.Sha256 == sha256)?.MimeType ?? "application/json";
+                sdk.HttpClient.AdditionalHeaders.Add("Asset-Upload-Mime-Type", mimeType);
                 await sdk.HttpClient.MakeRequest<RawResultDatum>(
                     ApiHelper.GetHttpMethodFromString(httpMethod),
                     body
@@ -425,8 +425,8 @@ namespace TalreZa.Methods {
                 return;
             }
             
-            var bodyHashProp = new SaveDatumSpawnpointRawResult.SpawnpointObjectProp() {RequestBody = body};   
-            await "test".SaveEntireDatumToS3(sdk, JsonConvert.SerializeObject(bodyHashProp, JSON_SETTINGS), AssetIndexType.SpawnpointObject);
+            var spawnpointProp = new SaveDatumSpawnpointRawResult.SpawnpointObjectProp() {RequestBody = body};   
+            await "test".SaveEntireDatumToS3(sdk, JsonConvert.SerializeObject(spawnpointProp, JSON_SETTINGS), AssetIndexType.SpawnpointObject);
         }
 
         public static string AlphabetizeAndStringify(string body) {
@@ -479,8 +479,8 @@ namespace TalreZa.Methods {
             var buildId = this.sdk.LocalDataIndex.BuildInfo.BuildId;
             if (buildId == 0) return json;
             var jobj = JObject.Parse(json);
-            var networkRequestSettingClass = jobj["Content"]?["ClassName"].Value<string>() == IInfoType.NetworkRequestSetting.ToString();
-            var metadataClass = jobj["Metadata"]?["ClassName"].Value<string>() == IInfoType.Metadata.ToString();
+            var networkRequestSettingClass = jobj["Content"]?["ClassName"].Value<string>() == InfoType.NetworkRequestSetting.ToString();
+            var metadataClass = jobj["Metadata"]?["ClassName"].Value<string>() == InfoType.Metadata.ToString();
             if (networkRequestSettingClass || metadataClass) {
                 jobj["Content"]["BuildId"] = buildId;
                 return jobj.ToString(Formatting.None);

@@ -26,7 +26,7 @@ namespace TalreZa.Methods
         {
             var body = new Dictionary<string, object>();
             if (opts?.id != default) body["id"] = opts.id;
-            if (opts?.sortDirection != default) body["sortDirection"] = opts.sortDirection.ToString();
+            if (opts?.sortDirection != default) body["sortDirection"] = opts.sortDirection;
             if (opts?.limit != default) body["limit"] = opts.limit;
             if (opts?.skip != default) body["skip"] = opts.skip;
             return await this.sdk.api.POST<News<TInfo>[]>("GetNewsList", body);

@@ -24,13 +24,11 @@ namespace TalreZa.Methods
             selectOpts = selectOpts ?? new SelectQueryOpts();
             selectOpts.Key ??= "";
 
-            var queryIdItems = await Fetch<QueryItem<TInfo>[]>(
+            return await Fetch<QueryItem<TInfo>[]>(
                 Methods.Query,
                 selectOpts,
                 opts
             );
-
-            return queryIdItems;
         }
 
         /// <param name="selectOpts">Ключ динамически собираемой модели данных</param>

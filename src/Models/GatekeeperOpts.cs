@@ -16,10 +16,9 @@ namespace TalreZa.Models {
 			if (this.IsEditor == true) {
 				return "http://localhost:3000/dev/gatekeeper";
 			} else {
-				var v = this.isModern == true;
-				var str = (v ? "https://moon-gatekeeper" : "https://enter") + (environment == "production" ? "" : "-" + environment) + ".gamehost.example";
-				var strNew = (v ? "" : "/gatekeeper");
-				return str + strNew;
+				var host = (this.isModern ? "https://moon-gatekeeper" : "https://enter") + (environment == "production" ? "" : "-" + environment) + ".gamehost.example";
+				var path = (this.isModern ? "" : "/gatekeeper");
+				return host + path;
 			}
 		}
 		
