@@ -131,7 +131,7 @@ namespace TalreZa
         {
             return await this.store.FindValues<IAccount<TInfo>>(accountKeyPrefix, (v) => JsonConvert.DeserializeObject<Account<TInfo>>(v, JSON_SETTINGS));
         }
-        public async Task<IList<IAccount<object>>> GetAccounts(AccountMethodOpts.AccountAdminOnlyOpts opts = null) => (await this.GetAccounts<object>(opts)).Select(e => e as IAccount<object>).ToList();
+        public async Task<IList<IAccount<object>>> GetAccounts(AccountMethodOpts.AccountAdminOnlyOpts opts = null) => await this.GetAccounts<object>(opts);
 
         public async Task<ICharacter<TInfo>> GetCharacter<TInfo>(string id, CharacterMethodOpts.CharacterOpts opts = null)
             where TInfo : class
@@ -147,7 +147,7 @@ namespace TalreZa
         {
             return await this.store.FindValues<ICharacter<TInfo>>(characterKeyPrefix, (v) => JsonConvert.DeserializeObject<Character<TInfo>>(v, JSON_SETTINGS));
         }
-        public async Task<IList<ICharacter<object>>> GetCharacters(CharacterMethodOpts.CharacterAdminOnlyOpts opts = null) => (await this.GetCharacters<object>(opts)).Select(e => e as ICharacter<object>).ToList();
+        public async Task<IList<ICharacter<object>>> GetCharacters(CharacterMethodOpts.CharacterAdminOnlyOpts opts = null) => await this.GetCharacters<object>(opts);
 
         public Task<IConfig<TInfo>> GetConfig<TInfo>(string id)
             where TInfo : class
@@ -173,7 +173,7 @@ namespace TalreZa
             return await this.store.FindValues<IRealm<TInfo>>(realmKeyPrefix, (v) => JsonConvert.DeserializeObject<Realm<TInfo>>(v, JSON_SETTINGS));
         }
 
-        public async Task<IList<IRealm<object>>> GetRealms(RealmMethodOpts.RealmAdminOnlyOpts opts = null) => (await this.GetRealms<object>(opts)).Select(e => e as IRealm<object>).ToList();
+        public async Task<IList<IRealm<object>>> GetRealms(RealmMethodOpts.RealmAdminOnlyOpts opts = null) => await this.GetRealms<object>(opts);
 
 
         /// <summary>
@@ -438,7 +438,7 @@ namespace TalreZa
         public async Task<Account> UpdateAccountIdAndKey(string oldId, string newId)
         {
             Account acct = await this.store.Retrieve<Account>(accountKeyPrefix + oldId);
-            var _ = await this.store.DeleteValue($"{accountKeyPrefix}{acct.id}");
+            await this.store.DeleteValue($"{accountKeyPrefix}{acct.id}");
             acct.id = newId;
 
             return (Account)(await this.CreateAccount(acct));
@@ -480,9 +480,9 @@ namespace TalreZa
                 return false;
             }
 
-            string accountListJson = JsonConvert.SerializeObject(syncList.SyncItems);
+            string syncItemsJson = JsonConvert.SerializeObject(syncList.SyncItems);
             using var httpRequest = new HttpRequestMessage(HttpMethod.Post, $"{this.RootSDK.baseUrl.TrimEnd('/')}/{(int)ApiVersion.V2}/game/sync/keys");
-            var content = new StringContent(accountListJson, System.Text.Encoding.UTF8, "application/json");
+            var content = new StringContent(syncItemsJson, System.Text.Encoding.UTF8, "application/json");
             httpRequest.Content = content;
 
             SyncList resultList = null;
@@ -587,8 +587,7 @@ namespace TalreZa
         public void AddConflict(List<ConflictInfo<object>> conflicts, ObjectType objectType, string id, int revisionA, object local,
             bool conflict, object remote = null, int? revisionB = null)
         {
-            ConflictInfo<object> conflictInfo = null;
-            conflictInfo = new ConflictInfo<object>();
+            ConflictInfo<object> conflictInfo = new ConflictInfo<object>();
 
             if (objectType == ObjectType.Account)
             {
@@ -740,30 +739,30 @@ namespace TalreZa
         public async Task UpsertAfterResolution<T>(ConflictInfo<T> conflict)
         {
             string data = null;
-            string type = null;
+            string key = null;
             if (conflict.ObjectType != null)
             {
                 if (conflict.ObjectType == ObjectType.Account)
                 {
-                    type = $"{accountKeyPrefix}{conflict.ObjectId}";
+                    key = $"{accountKeyPrefix}{conflict.ObjectId}";
                 }
                 else if (conflict.ObjectType == ObjectType.Character)
                 {
-                    type = $"{characterKeyPrefix}{conflict.ObjectId}";
+                    key = $"{characterKeyPrefix}{conflict.ObjectId}";
                 }
                 else if (conflict.ObjectType == ObjectType.Realm)
                 {
-                    type = $"{realmKeyPrefix}{conflict.ObjectId}";
+                    key = $"{realmKeyPrefix}{conflict.ObjectId}";
                 }
                 else if (conflict.ObjectType == ObjectType.RealmBackup)
                 {
-                    type = $"{realmBackupKeyPrefix}{conflict.ObjectId}_{conflict.SlotNumber}";
+                    key = $"{realmBackupKeyPrefix}{conflict.ObjectId}_{conflict.SlotNumber}";
                 }
             }
 
             if (conflict.ConflictTypeA == "local")
             {
-                data = await this.store.GetValue(type);
+                data = await this.store.GetValue(key);
             }
 
             if (conflict.ConflictTypeB == "remote")

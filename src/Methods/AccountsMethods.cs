@@ -50,7 +50,7 @@ public class AccountsMethods : MethodsBase
         IAccount<object?> response = await DeleteAccount<object?>(id, opts);
 
         // Create an untyped account.
-        IAccount account = IAccount.Create(
+        return IAccount.Create(
             response.id,
             response.name,
             response.displayName,
@@ -60,8 +60,6 @@ public class AccountsMethods : MethodsBase
             response.createdAt,
             response.updatedAt
         );
-
-        return account;
     }
 
     #endregion
@@ -94,7 +92,7 @@ public class AccountsMethods : MethodsBase
         IAccount<object?> response = await GetAccount<object?>(id, opts);
 
         // Create an untyped account.
-        IAccount account = IAccount.Create(
+        return IAccount.Create(
             response.id,
             response.name,
             response.displayName,
@@ -104,8 +102,6 @@ public class AccountsMethods : MethodsBase
             response.createdAt,
             response.updatedAt
         );
-
-        return account;
     }
 
     // Get Account By Name
@@ -118,13 +114,11 @@ public class AccountsMethods : MethodsBase
             { "info", JsonUtil.Type<TInfo>() },
         };
 
-        Account<TInfo>[] response = await Fetch<Account<TInfo>[]>(
+        return await Fetch<Account<TInfo>[]>(
             HttpMethod.Get,
             "/accounts",
             query
         );
-
-        return response;
     }
 
     // Get Account By Name (without generic)
@@ -133,7 +127,7 @@ public class AccountsMethods : MethodsBase
         IList<IAccount<object?>> response = await GetAccountByName<object?>(name);
 
         // Create an untyped account.
-        IAccount[] account = response
+        return response
             .Select(a =>
                 IAccount.Create(
                     a.id,
@@ -147,8 +141,6 @@ public class AccountsMethods : MethodsBase
                 )
             )
             .ToArray();
-
-        return account;
     }
 
     // Get Account (Admin Only)
@@ -169,13 +161,11 @@ public class AccountsMethods : MethodsBase
             { "info", JsonUtil.Type<TInfo>() },
         };
 
-        Account<TInfo>[] response = await Fetch<Account<TInfo>[]>(
+        return await Fetch<Account<TInfo>[]>(
             HttpMethod.Get,
             "/admin/accounts",
             query
         );
-
-        return response;
     }
 
     // Get Account (Admin Only) (without generic)
@@ -188,7 +178,7 @@ public class AccountsMethods : MethodsBase
         );
 
         // Create an untyped account.
-        IAccount[] account = response
+        return response
             .Select(a =>
                 IAccount.Create(
                     a.id,
@@ -202,8 +192,6 @@ public class AccountsMethods : MethodsBase
                 )
             )
             .ToArray();
-
-        return account;
     }
 
     /// COLLECTIONS
@@ -221,15 +209,13 @@ public class AccountsMethods : MethodsBase
             { "realm", opts?.Realm ?? "" },
         };
 
-        Character<TInfo>[] response = await Fetch<Character<TInfo>[]>(
+        return await Fetch<Character<TInfo>[]>(
             HttpMethod.Get,
             path,
             query,
             null,
             opts
         );
-
-        return response;
     }
 
     // Get Account Characters (without generic)
@@ -244,7 +230,7 @@ public class AccountsMethods : MethodsBase
         );
 
         // Create an untyped character.
-        ICharacter[] character = response
+        return response
             .Select(c =>
                 ICharacter.Create(
                     c.id,
@@ -262,8 +248,6 @@ public class AccountsMethods : MethodsBase
                 )
             )
             .ToArray();
-
-        return character;
     }
 
     // Get Account Realms
@@ -281,15 +265,13 @@ public class AccountsMethods : MethodsBase
             { "scope", opts?.Scope ?? "" },
         };
 
-        Realm<TInfo>[] response = await Fetch<Realm<TInfo>[]>(
+        return await Fetch<Realm<TInfo>[]>(
             HttpMethod.Get,
             path,
             query,
             null,
             opts
         );
-
-        return response;
     }
 
     // Get Account Realms (without generic)
@@ -304,7 +286,7 @@ public class AccountsMethods : MethodsBase
         );
 
         // Create an untyped realm.
-        IRealm[] realm = response
+        return response
             .Select(r =>
                 IRealm.Create(
                     r.id,
@@ -320,8 +302,6 @@ public class AccountsMethods : MethodsBase
                 )
             )
             .ToArray();
-
-        return realm;
     }
 
     // Get Account Realms (without generic, without options)
@@ -335,12 +315,10 @@ public class AccountsMethods : MethodsBase
     {
         string path = $"/accounts/{accountId}/realmInvites";
 
-        RealmInvite[] response = await Fetch<RealmInvite[]>(
+        return await Fetch<RealmInvite[]>(
             HttpMethod.Get,
             path
         );
-
-        return response;
     }
 
     #endregion
@@ -390,7 +368,7 @@ public class AccountsMethods : MethodsBase
         IAccount<object?> response = await UpsertAccount<object?>(account, opts);
 
         // Create an untyped account.
-        IAccount updatedAccount = IAccount.Create(
+        return IAccount.Create(
             response.id,
             response.name,
             response.displayName,
@@ -400,8 +378,6 @@ public class AccountsMethods : MethodsBase
             response.createdAt,
             response.updatedAt
         );
-
-        return updatedAccount;
     }
 
     // Create Account

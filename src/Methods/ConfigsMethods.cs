@@ -36,9 +36,7 @@ namespace TalreZa.Methods
 
     public async Task<IConfig<object>> DeleteConfig(string id)
     {
-      var config = await this.DeleteConfig<object>(id);
-      
-      return config;
+      return await this.DeleteConfig<object>(id);
     }
 
     public async Task<IList<IConfig<TInfo>>> GetConfigs_AdminOnly<TInfo>([Optional] ConfigOpts opts) where TInfo : class
@@ -51,16 +49,12 @@ namespace TalreZa.Methods
       if (resp.data is null)
         throw Helpers.CreateError("RequestFailed", "Failed to get content", 404);
       
-      var configs = await resp.GetResponse<Config<TInfo>[]>();
-      
-      return configs;
+      return await resp.GetResponse<Config<TInfo>[]>();
     }
 
     public async Task<IList<IConfig<object>>> GetConfigs_AdminOnly([Optional] ConfigOpts opts)
     {
-      var configs = await this.GetConfigs_AdminOnly<object>(opts);
-      
-      return configs;
+      return await this.GetConfigs_AdminOnly<object>(opts);
     }
 
     public async Task<IConfig<TInfo>> GetConfig<TInfo>(string id, [Optional] ConfigOpts opts) where TInfo : class
@@ -81,9 +75,7 @@ namespace TalreZa.Methods
 
     public async Task<IConfig<object>> GetConfig(string id, [Optional] ConfigOpts opts)
     {
-      var config = await this.GetConfig<object>(id, opts);
-
-      return config;
+      return await this.GetConfig<object>(id, opts);
     }
 
     public async Task<Config<T>> UpsertConfig<T>(IConfig<T> config, [Optional] ConfigOpts opts)
@@ -111,9 +103,7 @@ namespace TalreZa.Methods
     
     public async Task<Config<object>> UpsertConfig(IConfig config)
     {
-      var upsertedConfig = await this.UpsertConfig<object>(config);
-      
-      return upsertedConfig;
+      return await this.UpsertConfig<object>(config);
     }
     
     public async Task<Config<object>> UpsertConfig()
@@ -126,11 +116,7 @@ namespace TalreZa.Methods
         },
       };
 
-      var conf = new Config<object>(config.data);
-      
-      var upsertedConfigs = await this.UpsertConfig(conf);
-      
-      return upsertedConfigs;
+      return await this.UpsertConfig(new Config<object>(config.data));
     }
 
     /// <summary>

@@ -269,7 +269,7 @@ namespace TalreZa.Methods
         /// <returns>A session object</returns>
         public async Task<ISession<object>> CreateSession(ISession session, int? expiresIn) 
         {
-            return await CreateSession<object>((ISession<object>) session, expiresIn);
+            return await CreateSession<object>(session, expiresIn);
         }
         
         /// <summary>
@@ -340,9 +340,7 @@ namespace TalreZa.Methods
         /// <returns>List of ints for failed updates</returns>
         public async Task<SessionPingsResult> PingSessions(IEnumerable<string> realmIds, string serverId, int expiresIn)
         {
-            var pingSessionsInput = new PingSessionsInput(realmIds, serverId, expiresIn);
-			
-            return await PingSessions((IPingSessionsInput) pingSessionsInput);
+            return await PingSessions(new PingSessionsInput(realmIds, serverId, expiresIn));
         }
 
         /// <summary>

@@ -134,9 +134,7 @@ namespace TalreZa.Models
 
         public async Task<object> GetUserProperties()
         {
-            var userProperties = await keyValueStore.Retrieve<Dictionary<string, object>>(Properties.UserProperties);
-
-            return userProperties;
+            return await keyValueStore.Retrieve<Dictionary<string, object>>(Properties.UserProperties);
         }
 
         bool IsValidJson(string strInput)
