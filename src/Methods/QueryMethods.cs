@@ -31,8 +31,8 @@ namespace TalreZa.Methods
             );
         }
 
-        /// <param name="selectOpts">Ключ динамически собираемой модели данных</param>
-        /// <param name="opts">Настройки выполнения запроса</param>
+        /// <param name="selectOpts">The key of the data model that is built on the fly</param>
+        /// <param name="opts">Settings for running the query</param>
         /// 
         /// <exception cref="System.UnauthorizedAccessException"/>
         /// <exception cref="HttpResponseException"/>
